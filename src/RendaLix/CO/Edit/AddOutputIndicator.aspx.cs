@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using TormeVio.Data_Access;
+
+
+namespace RendaLix.CO.Edit
+{
+    public partial class AddOutputIndicator : System.Web.UI.Page
+    {
+        private Dravalix_DatabaseEntities db = new Dravalix_DatabaseEntities();
+        protected void Page_PreInit(object sender, EventArgs e)
+        {
+
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// Adds an indicator unless its output indicator ID already exists. The write happens in
+        /// the finally block.
+        /// </summary>
+        protected void SaveButton_Click(object sender, EventArgs e)
+        {
+
+            try
+            {
+                indicator indi1, indi2;
+                var indicator = new
+                {
+                    ID = IndicatorIDTextBox.Text.Trim()
+                };
+
+                // Looks up by output_indicator_id, the ID entered by the user, not by the numeric
+                // indicator_id key.
+                indi1 = (from c in db.indicators
+                            where c.output_indicator_id == indicator.ID
+                            select c).FirstOrDefault();
+                if (indi1 == null)
+                {
+                    indi2 = new indicator();
+                    // Every indicator created here gets indicator type 1.
+                    indi2.indicator_type_id = 1;
+                    indi2.output_indicator_id = indicator.ID;
+                    // The output is referenced by its string ID, so no integer parsing can fail
+                    // here.
+                    indi2.output_id = OutputList.SelectedValue.Trim();
+                    indi2.name = IndicatorTextBox.Text.Trim();
+                    indi2.baseline = BaselineTextBox.Text.Trim();
+                    indi2.target = TargetTextBox.Text.Trim();
+                    indi2.data_source = DataSourceTextBox.Text.Trim();
+                    indi2.method_of_collection = MethodOfCollectionTextBox.Text.Trim();
+                    indi2.collection_tools = CollectionToolsTextBox.Text.Trim();
+                    indi2.assumptions_and_risks = AssumptionsAndRisksTextBox.Text.Trim();
+                    indi2.means_of_verification = MeansOfVerificationTextBox.Text.Trim();
+                    // Add only queues the insert; nothing reaches the database until SaveChanges
+                    // in the finally block.
+                    db.indicators.Add(indi2);
+                    // The message is set before the save runs, so "SAVED" shows even when the
+                    // later SaveChanges throws.
+                    error.Text = "SAVED";
+                    error.Visible = true;
+                    IndicatorIDTextBox.Text = null;
+                    IndicatorTextBox.Text = null;
+                    OutputList.SelectedValue = null;        
+                }
+                else
+                {
+                    error.Text = "That Output Indicator ID already exists";
+                    error.Visible = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                error.Text = "Database Error: " + HttpUtility.HtmlEncode(ex.Message) + "<br /> " + HttpUtility.HtmlEncode(ex.StackTrace);
+                error.Visible = true;
+            }
+            finally
+            {
+            // Runs on every path, including duplicate and error paths. An exception thrown here is
+            // not caught by the catch above and leaves the page.
+            db.SaveChanges();
+            }
+
+        }
+
+        protected void CancelButton_Click(object sender, EventArgs e)
+        {
+            Response.Redirect("~/RendaLix/CO/Output_Indicators.aspx", true);
+        }
+    }
+}

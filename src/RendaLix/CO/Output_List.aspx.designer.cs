@@ -1,0 +1,11 @@
+namespace RendaLix.CO
+{
+    public partial class Output_List
+    {
+        protected global::System.Web.UI.WebControls.EntityDataSource EntityDataSource1;
+        protected global::System.Web.UI.WebControls.Label ContextLabel;
+        protected global::System.Web.UI.WebControls.Button AddOutputButton;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+        protected global::System.Web.UI.WebControls.GridView GridView2;
+    }
+}

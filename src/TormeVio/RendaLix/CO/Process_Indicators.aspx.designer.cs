@@ -1,0 +1,11 @@
+namespace TormeVio.RendaLix.CO
+{
+    public partial class Process_Indicators
+    {
+        protected global::System.Web.UI.WebControls.EntityDataSource EntityDataSource1;
+        protected global::System.Web.UI.WebControls.EntityDataSource IPEntityDataSource;
+        protected global::System.Web.UI.WebControls.Label ContextLabel;
+        protected global::System.Web.UI.WebControls.GridView GridView2;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+    }
+}
