@@ -28,7 +28,7 @@ namespace RendaLix.CO
         protected void Accordion1_ItemDataBound(Object sender, AjaxControlToolkit.AccordionItemEventArgs e)
         {
             // Only pane items hold the grids; header items are skipped.
-            if (e.ItemType == AjaxControlToolkit.AccordionItemType.Pane)
+            if (e.ItemType == AjaxControlToolkit.AccordionItemType.Content)
             {
                 Label LblProj = (Label)e.AccordionItem.FindControl("proj_label");
                 GridView gv1 = (GridView)e.AccordionItem.FindControl("ProjectGridView");

@@ -18,7 +18,7 @@ namespace RendaLix.CO.Edit
 
         protected void Accordion1_ItemDataBound(Object sender, AjaxControlToolkit.AccordionItemEventArgs e)
         {
-            if (e.ItemType == AjaxControlToolkit.AccordionItemType.Pane)
+            if (e.ItemType == AjaxControlToolkit.AccordionItemType.Content)
             {
                 Label LblProj = (Label)e.AccordionItem.FindControl("proj_label");
                 GridView gv1 = (GridView)e.AccordionItem.FindControl("ProjectGridView");
