@@ -326,10 +326,9 @@ namespace BrivoMex
                         // own link.
                         if (monitIndPlan.ToList().Count == 1)
                         {
-                            // Single throws if the indicator is not of type 2, which aborts the
-                            // loop, although the finally block still saves.
-                            var _delIndVal = db.indicators.Where(data => data.indicator_id == _delInd1.indicator_id && data.indicator_type_id == 2).Single();
-                            db.indicators.Remove(_delIndVal);
+                            // Only a process indicator (type 2) goes with the plan; an output indicator stays.
+                            var _delIndVal = db.indicators.Where(data => data.indicator_id == _delInd1.indicator_id && data.indicator_type_id == 2).SingleOrDefault();
+                            if (_delIndVal != null) db.indicators.Remove(_delIndVal);
                         }
                     }
                 }

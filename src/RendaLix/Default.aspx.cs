@@ -26,7 +26,7 @@ namespace RendaLix
         {
             if (User.IsInRole("IP"))
             {
-                Response.Redirect("~/Home.aspx");
+                Response.Redirect("~/RendaLix/Home.aspx");
             }
         }
 
@@ -34,7 +34,7 @@ namespace RendaLix
         {
             if (User.IsInRole("Programme"))
             {
-                Response.Redirect("~/Home.aspx");
+                Response.Redirect("~/RendaLix/Home.aspx");
             }
         }
 
@@ -42,7 +42,7 @@ namespace RendaLix
         {
             if (User.IsInRole("Administrator"))
             {
-                Response.Redirect("~/Home.aspx");
+                Response.Redirect("~/RendaLix/Home.aspx");
             }
         }
 

@@ -220,20 +220,14 @@ namespace TormeVio
                 //Generate the X-value
                 //generate the Y-value
                 string implementingPartnerNames = "";
-                var implementingPartners = from data in db.indicator_result
+                var implementingPartners = (from data in db.indicator_result
                                            where data.RFP_id ==call.RFP_id
-                                           select data.ip_report.implementing_partner;
-                implementingPartners = implementingPartners.Distinct();
+                                           select data.ip_report.implementing_partner).Distinct().OrderBy(ip => ip.ip_id).ToList();
                 // A call with no indicator results still gets an empty cell but no chart.
                 if (implementingPartners.ToList().Count > 0)
                 {
-                    // The ids are queried again and de-duplicated separately from the partner
-                    // entities above. The bar positions only match the category labels if both
-                    // distinct queries return partners in the same order.
-                    var IP_id = (from data in db.indicator_result
-                                 where data.RFP_id == call.RFP_id
-                                 select data.ip_report.implementing_partner.ip_id).ToArray();
-                    IP_id = IP_id.Distinct().ToArray();
+                    // Labels and bar values both come from the one ordered partner list.
+                    var IP_id = implementingPartners.Select(ip => ip.ip_id).ToArray();
                     decimal[] ipDelayed = new decimal[IP_id.Count()];
                     decimal[] ipOngoing = new decimal[IP_id.Count()];
                     decimal[] ipCompleted = new decimal[IP_id.Count()];
@@ -304,10 +298,8 @@ namespace TormeVio
                 headerRow.Cells.Add(tempHeaderRow);
                 foreach(var implementingPartner in implementingPartners)
                 {
-                    // These indicator counts are filtered by partner only, not by call. A partner
-                    // that appears in several calls shows the same totals in each call's table.
                     var indicators = (from data in db.indicator_result
-                                      where data.ip_id == implementingPartner.ip_id
+                                      where data.ip_id == implementingPartner.ip_id && data.RFP_id == call.RFP_id
                                       select data);
                     int delayed = (from data in indicators
                                    where data.status_id == 1

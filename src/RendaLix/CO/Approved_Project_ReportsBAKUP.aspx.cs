@@ -67,8 +67,8 @@ namespace RendaLix.CO
                                 select q.RFP_name).FirstOrDefault();
                     CallLabel.Text = call;
                     ProjectLabel.Text = ip;
-                    YearLabel.Text = period;
-                    ReportPeriodLabel.Text = year.ToString();
+                    YearLabel.Text = year.ToString();
+                    ReportPeriodLabel.Text = period;
                     ToolkitScriptManager1.CompositeScript.Scripts.Add(new ScriptReference("~/RendaLix/Scripts/CounterScript.js"));
 
                     if (!Page.IsPostBack)

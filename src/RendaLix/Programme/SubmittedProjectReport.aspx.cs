@@ -26,10 +26,10 @@ namespace RendaLix.Programme
         int Malecount = 0;
         int FemaleCount = 0;
 
-        private int proj;
-        private int rprt;
-        private int yr;
-        private int rfp;
+        protected int proj;
+        protected int rprt;
+        protected int yr;
+        protected int rfp;
 
         protected void Page_PreInit(object sender, EventArgs e)
         {
@@ -66,8 +66,8 @@ namespace RendaLix.Programme
 
                     CallLabel.Text = call;
                     ProjectLabel.Text = project_name;
-                    YearLabel.Text = period;
-                    ReportPeriodLabel.Text = yearlabel.ToString();
+                    YearLabel.Text = yearlabel.ToString();
+                    ReportPeriodLabel.Text = period;
 
                     ToolkitScriptManager1.CompositeScript.Scripts.Add(new ScriptReference("~/RendaLix/Scripts/CounterScript.js"));
 

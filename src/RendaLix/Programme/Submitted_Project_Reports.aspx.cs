@@ -86,9 +86,8 @@ namespace RendaLix.Programme
                                 themArea = Int32.Parse(x_area)
                             };
 
-                            // Each listed area is matched against the project's programme outcome
-                            // id. The view branch matches the same list against region id instead.
-                            bool area_thing = (from p in db.implementing_partner where p.ip_id == project_id && p.programme_outcome.outcome_id == theArea.themArea select p.ip_id).Any();
+                            // Each listed area is matched against the project's region id, as in the view branch.
+                            bool area_thing = (from p in db.implementing_partner where p.ip_id == project_id && p.region.region_id == theArea.themArea select p.ip_id).Any();
 
                             // This test runs once per listed area, so a user may get both the PDF
                             // and the refusal text in one postback. Example: with "2,5", a project

@@ -108,9 +108,8 @@ namespace RendaLix.Project
                                         // none of them stored.
                                         context.SaveChanges();
                                         // The redirect runs in the browser after the alert is
-                                        // dismissed; the path is relative to the current page's
-                                        // address.
-                                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Report Created');window.location ='RendaLix/Project/Saved_Projects/';", true);
+                                        // dismissed.
+                                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Report Created');window.location ='" + ResolveUrl("~/RendaLix/Project/Saved_Projects/") + "';", true);
                                     }
                                     else
                                     {
@@ -174,7 +173,7 @@ namespace RendaLix.Project
                                 context.indicator_result.Add(indicator_data);
                             }
                             context.SaveChanges();
-                            ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Report Created');window.location ='RendaLix/Project/Saved_Projects/';", true);
+                            ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Report Created');window.location ='" + ResolveUrl("~/RendaLix/Project/Saved_Projects/") + "';", true);
                         }
 
                     }

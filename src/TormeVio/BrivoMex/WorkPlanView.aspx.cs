@@ -412,8 +412,8 @@ namespace TormeVio.BrivoMex
                         {
                             var indicator = db.indicators
                                               .Where(data => data.indicator_id == _delInd.indicator_id
-                                                          && data.indicator_type_id == 2).Single();
-                            db.indicators.Remove(indicator);
+                                                          && data.indicator_type_id == 2).SingleOrDefault();
+                            if (indicator != null) db.indicators.Remove(indicator);
 
                         }
                     }
@@ -574,7 +574,7 @@ namespace TormeVio.BrivoMex
         protected void IPWorkPlanPrintBtn_Click(object sender, EventArgs e)
         {
             IPWorkPlanGridView.PagerSettings.Visible = false;
-            IPWorkPlanGridView.DataBind();
+            BindIpGrid();
         }
 
           

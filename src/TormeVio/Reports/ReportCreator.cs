@@ -178,16 +178,14 @@ namespace TormeVio.Reports
                                   select new
                                   {
                                       // Outcome and output names and ids are reached through
-                                      // indicator, then programme_output, then programme_outcome,
-                                      // so every indicator must have both links. Otherwise that
-                                      // row's values come back null or the query fails, depending
-                                      // on how the entity model maps them.
+                                      // indicator, then programme_output, then programme_outcome;
+                                      // a process indicator without an output gives nulls there.
                                       call = data.ip_report.RFP.RFP_name,
                                       year = data.ip_report.year.year1,
                                       ip_name = data.ip_report.implementing_partner.abbreviation,
                                       report_period = data.ip_report.report_period.period,
                                       outcome = data.indicator.programme_output.programme_outcome.name,
-                                      outcome_id = data.indicator.programme_output.programme_outcome.outcome_id,
+                                      outcome_id = (int?)data.indicator.programme_output.programme_outcome.outcome_id,
                                       output = data.indicator.programme_output.name,
                                       output_id = data.indicator.programme_output.output_id,
                                       indicator = data.indicator.name,
@@ -245,7 +243,7 @@ namespace TormeVio.Reports
                                       ip_name = data.ip_report.implementing_partner.abbreviation,
                                       report_period = data.ip_report.report_period.period,
                                       outcome = data.indicator.programme_output.programme_outcome.name,
-                                      outcome_id = data.indicator.programme_output.programme_outcome.outcome_id,
+                                      outcome_id = (int?)data.indicator.programme_output.programme_outcome.outcome_id,
                                       output = data.indicator.programme_output.name,
                                       output_id = data.indicator.programme_output.output_id,
                                       indicator = data.indicator.name,

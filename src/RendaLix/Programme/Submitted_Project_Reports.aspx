@@ -1,0 +1,20 @@
+<%@ Page Title="Submitted reports" Language="C#" MasterPageFile="~/RendaLix/DeveloperSite.Master" AutoEventWireup="true" CodeBehind="Submitted_Project_Reports.aspx.cs" Inherits="RendaLix.Programme.Submitted_Project_Reports" %>
+<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+    <asp:EntityDataSource ID="SubmittedProjectsDataSource" runat="server" ContextTypeName="TormeVio.Data_Access.Dravalix_DatabaseEntities" EntitySetName="ip_report" AutoGenerateWhereClause="true">
+        <WhereParameters><asp:Parameter Name="submitted" Type="Boolean" DefaultValue="true" /></WhereParameters>
+    </asp:EntityDataSource>
+    <asp:Label ID="ContextLabel" runat="server" Text="Submitted reports" Font-Bold="true" />
+    <asp:Label ID="Error" runat="server" ForeColor="Red" Visible="false" />
+    <asp:GridView ID="GridView2" runat="server" Visible="false" />
+    <asp:GridView ID="SubmittedProjectsGridView" runat="server" AutoGenerateColumns="false" DataSourceID="SubmittedProjectsDataSource" DataKeyNames="ip_id,year_id,report_period_id,RFP_id" OnRowCommand="SubmittedProjectsGridView_RowCommand">
+        <Columns>
+            <asp:TemplateField HeaderText="Partner"><ItemTemplate><%# Eval("implementing_partner.name") %></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="Call"><ItemTemplate><%# Eval("RFP.RFP_name") %></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="Period"><ItemTemplate><%# Eval("report_period.period") %></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="Year"><ItemTemplate><%# Eval("year.year1") %></ItemTemplate></asp:TemplateField>
+            <asp:ButtonField CommandName="view" Text="Review" />
+            <asp:ButtonField CommandName="pdf" Text="PDF" />
+        </Columns>
+    </asp:GridView>
+    <asp:GridView ID="GridView1" runat="server" Visible="false" />
+</asp:Content>
