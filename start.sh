@@ -19,6 +19,7 @@ dotnet build src/TormeVio.csproj -nologo -v q
 mkdir -p logs
 if [ "${1:-}" != web ]; then
 pkill -f 'SqlServer.dll' || true
+pkill -f 'mailsink.py' || true
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -o build/SqlServer
 pg_ctlcluster "$(ls /usr/lib/postgresql | sort -n | tail -1)" main start 2>/dev/null || true
 until su postgres -c "pg_isready -q"; do sleep 1; done
@@ -28,6 +29,7 @@ DO $$ BEGIN IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'dravalix') TH
 CREATE DATABASE dravalix OWNER dravalix;
 SQL
 cat db/schema.sql db/seed.sql | PGPASSWORD=dravalix psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U dravalix -d dravalix >/dev/null
+nohup python3 stubs/MailSink/mailsink.py 2525 site/App_Data/Mail > logs/mailsink.log 2>&1 &
 nohup dotnet build/SqlServer/SqlServer.dll 1433 "Host=127.0.0.1;Username=dravalix;Password=dravalix;Database=dravalix" > logs/sqlserver.log 2>&1 &
 fi
 MONO_IOMAP=all nohup fastcgi-mono-server4 /socket=tcp:127.0.0.1:9000 "/applications=/TormeVio:$PWD/site" > logs/web.log 2>&1 &

@@ -217,7 +217,7 @@ namespace System.Web.UI.WebControls
                 q = q.Provider.CreateQuery(Expression.Call(typeof(Queryable), "Skip", new[] { q.ElementType }, q.Expression, Expression.Constant(args.StartRowIndex)));
                 q = q.Provider.CreateQuery(Expression.Call(typeof(Queryable), "Take", new[] { q.ElementType }, q.Expression, Expression.Constant(args.MaximumRows)));
             }
-            return q.Cast<object>().ToList();
+            return ((IEnumerable)q).Cast<object>().ToList();
         }
 
         string[] KeyNames(Type t)
@@ -239,7 +239,7 @@ namespace System.Web.UI.WebControls
             }
             var q = set.Provider.CreateQuery(Expression.Call(typeof(Queryable), "Where", new[] { set.ElementType }, set.Expression,
                 Expression.Quote(Expression.Lambda(body, it))));
-            return q.Cast<object>().FirstOrDefault() ?? throw new InvalidOperationException("The entity to change was not found.");
+            return ((IEnumerable)q).Cast<object>().FirstOrDefault() ?? throw new InvalidOperationException("The entity to change was not found.");
         }
 
         // Keys from DataKeyNames; without them, the model's keys read from the old (or new) values.

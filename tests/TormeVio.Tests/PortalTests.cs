@@ -29,13 +29,22 @@ public class PortalTests
         return Browser.LoggedIn(email, "Pw12345!");
     }
 
-    /// <summary>Posts back the command link or button (by its text) of the grid row that shows <paramref name="rowText"/>.</summary>
+    /// <summary>Posts back the command link or button (by its text) of the grid row that shows <paramref name="rowText"/>,
+    /// with that row's text boxes and ticked check boxes as shown, and the given fields.</summary>
     static void Command(Browser b, string rowText, string text, Dictionary<string, string> fields = null)
     {
         string row = Regex.Matches(b.Html, "<tr[^>]*>((?!<tr).)*?</tr>", RegexOptions.Singleline).First(m => m.Value.Contains(rowText)).Value;
         string control = Regex.Match(row, "<(a|input)[^>]*(>" + text + "</a>|value=\"" + text + "\"[^>]*>)").Value;
         var args = Regex.Match(WebUtility.HtmlDecode(control), @"(?:__doPostBack|WebForm_PostBackOptions)\(""?'?([^'""]*)['""],\s*['""]([^'""]*)['""]");
-        b.Post(fields ?? new(), eventTarget: args.Groups[1].Value, eventArgument: args.Groups[2].Value);
+        var form = new Dictionary<string, string>();
+        foreach (Match input in Regex.Matches(row, "<input[^>]*>"))
+        {
+            string tag = input.Value, name = Regex.Match(tag, "name=\"([^\"]*)\"").Groups[1].Value;
+            if (tag.Contains("type=\"text\"")) form[name] = WebUtility.HtmlDecode(Regex.Match(tag, "value=\"([^\"]*)\"").Groups[1].Value);
+            else if (tag.Contains("checked")) form[name] = "on";
+        }
+        foreach (var f in fields ?? new()) form[f.Key] = f.Value;
+        b.Post(form, eventTarget: args.Groups[1].Value, eventArgument: args.Groups[2].Value);
     }
 
     /// <summary>The forms cookie of a new administrator login, for requests made outside a Browser.</summary>
@@ -47,6 +56,9 @@ public class PortalTests
         return string.Join("; ", b.Response.Headers.GetValues("Set-Cookie").Select(c => c.Split(';')[0]));
     }
 
+    /// <summary>The name of the text box that shows <paramref name="value"/>.</summary>
+    static string Box(Browser b, string value) => Regex.Match(b.Html, "value=\"" + value + "\" name=\"([^\"]*)\"").Groups[1].Value;
+
     static void Click(Browser b, string imageButton) =>
         b.Post(new() { [b.Name(imageButton) + ".x"] = "1", [b.Name(imageButton) + ".y"] = "1" });
 
@@ -56,7 +68,9 @@ public class PortalTests
         var b = Browser.LoggedIn();
         b.Get("RendaLix/Home.aspx");
         Assert.Contains("SiteMapPath1", b.Html);
-        Assert.Contains("/TormeVio/RendaLix/CO/Users.aspx", b.Html);
+        Assert.Contains("href=\"CO/Users.aspx\"", b.Html);
+        Assert.Contains("selected\" href=\"Home.aspx\"", b.Html);
+        Assert.Contains("href=\"/TormeVio/MyProfile.aspx\"", b.Html);
         b.Get("RendaLix/AccessDenied.aspx");
         Assert.Contains("Access denied", b.Html);
         b.Get("RendaLix/Logout.aspx");
@@ -135,7 +149,7 @@ public class PortalTests
         b.Post(new() { ["DonorTX"] = donor }, "SaveButton");
         Assert.EndsWith("RendaLix/CO/DonorManagement.aspx", b.Url);
         Command(b, donor, "Edit");
-        Command(b, donor, "Update", new() { [Regex.Match(b.Html, "name=\"([^\"]*GridView1[^\"]*)\" type=\"text\"").Groups[1].Value] = donor + "x" });
+        Command(b, donor, "Update", new() { [Box(b, donor)] = donor + "x" });
         Assert.Equal(1L, Count("select count(*) from donor where name = $1", donor + "x"));
         Command(b, donor + "x", "Delete");
         Assert.Equal(0L, Count("select count(*) from donor where name like $1", donor + "%"));
@@ -208,6 +222,7 @@ public class PortalTests
     {
         string output = Output(), id = U("I");
         int ind = (int)Sql("insert into indicator (indicator_type_id, output_indicator_id, output_id, name) values (1, $1, $2, 'x') returning indicator_id", id, output);
+        Sql("insert into indicator (indicator_type_id, output_indicator_id, output_id, name) values (1, $1, $2, 'next')", id + "b", output);
         int rfp = Call(U("Call")), ip = Partner(U("IP"), rfp);
         int year = (int)Sql("insert into year (year) values (2030) returning year_id");
         int plan = (int)Sql("insert into monitoring_plan (ip_id, rfp_id, year_id) values ($1, $2, $3) returning monitoring_plan_id", ip, rfp, year);
@@ -218,7 +233,9 @@ public class PortalTests
         b.Get("RendaLix/CO/Output_Indicators.aspx");
         Assert.Matches("confirm\\(", Regex.Match(b.Html, "<tr((?!<tr).)*" + id + ".*?</tr>", RegexOptions.Singleline).Value);
         Command(b, id, "Delete");
-        Assert.DoesNotContain(id, b.Html);
+        Assert.DoesNotContain(id + "<", b.Html);
+        Assert.Contains(id + "b<", b.Html);
+        Assert.Equal(1L, Count("select count(*) from indicator where output_indicator_id = $1", id + "b"));
         Assert.Equal(0L, Count("select (select count(*) from indicator where indicator_id = $1) + (select count(*) from indicator_result where indicator_id = $1)"
             + " + (select count(*) from activity_indicator_connector where indicator_id = $1)", ind));
     }
@@ -260,7 +277,7 @@ public class PortalTests
         Assert.Contains(SiteFixture.Mails(email), m => m.Contains("Secret1!"));
         b.Get("RendaLix/CO/Users.aspx");
         Command(b, email, "Edit");
-        Command(b, email, "Update", new() { [Regex.Match(b.Html, "name=\"([^\"]*)\" type=\"text\" value=\"Ann\"").Groups[1].Value] = "Anna" });
+        Command(b, email, "Update", new() { [Box(b, "Ann")] = "Anna" });
         Assert.Equal("Anna", Sql("select first_name from \"user\" where email = $1", email));
     }
 

@@ -1,5 +1,6 @@
 <%@ Page Title="Add report" Language="C#" MasterPageFile="~/RendaLix/DeveloperSite.Master" AutoEventWireup="true" CodeBehind="Add_Report.aspx.cs" Inherits="RendaLix.Project.Add_Report" %>
 <asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:EntityDataSource ID="RFPDataSource" runat="server" ContextTypeName="TormeVio.Data_Access.Dravalix_DatabaseEntities" EntitySetName="RFPs" OrderBy="it.RFP_id" />
     <asp:EntityDataSource ID="ReportPeriodDataSource" runat="server" ContextTypeName="TormeVio.Data_Access.Dravalix_DatabaseEntities" EntitySetName="report_period" OrderBy="it.report_period_id" />
     <asp:EntityDataSource ID="YearDataSource" runat="server" ContextTypeName="TormeVio.Data_Access.Dravalix_DatabaseEntities" EntitySetName="years" OrderBy="it.year1" />

@@ -48,7 +48,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
@@ -66,7 +66,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
@@ -84,7 +84,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
@@ -102,7 +102,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
@@ -120,7 +120,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
@@ -138,7 +138,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
@@ -156,7 +156,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
@@ -174,7 +174,7 @@ namespace TormeVio.RendaLix.CO
                     Response.Flush();
                     Response.End();
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is System.Threading.ThreadAbortException))
                 {
                     throw new Exception("Error Fetching " + Ex.Message);
                 }
