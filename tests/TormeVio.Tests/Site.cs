@@ -31,9 +31,17 @@ public class SiteFixture
         return cmd.ExecuteScalar();
     }
 
+    /// <summary>The mails written for <paramref name="to"/>: headers, then the body (Base64 bodies decoded).</summary>
     public static string[] Mails(string to) =>
         Directory.GetFiles(Path.Combine(Root, "site/App_Data/Mail"), "*.eml").Select(File.ReadAllText)
-            .Where(m => m.Contains(to)).ToArray();
+            .Where(m => m.Contains(to)).Select(Decode).ToArray();
+
+    static string Decode(string mail)
+    {
+        int body = mail.IndexOf("\n\n");
+        if (body < 0 || !mail.Contains("Content-Transfer-Encoding: base64")) return mail;
+        return mail[..body] + "\n\n" + System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(mail[body..].Trim()));
+    }
 }
 
 [CollectionDefinition("site")]
