@@ -450,7 +450,7 @@ namespace TormeVio
             int period = int.Parse(ReportPeriodList.SelectedValue.Trim());
             int type = int.Parse(ReportTypeList.SelectedValue.Trim());
 
-            // Report types run from 1 to 7. Any other value does nothing.
+            // Report types run from 1 to 7. Any other value writes no file.
             if (type == 1)
             {
                 createNarrativeReport(call, year, period);
@@ -479,6 +479,8 @@ namespace TormeVio
             {
                 createPhotographsReport(call, year, period);
             }
+            // The PDF has been written: end here so that no page HTML follows the file.
+            Response.End();
         }
     }
 }

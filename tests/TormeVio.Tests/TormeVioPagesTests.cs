@@ -20,13 +20,6 @@ public class TormeVioPagesTests
         return email;
     }
 
-    /// <summary>Mail bodies to an address, decoded when sent as base64.</summary>
-    static string[] MailBodies(string to) => SiteFixture.Mails(to).Select(m =>
-    {
-        string[] parts = m.Replace("\r\n", "\n").Split("\n\n", 2);
-        return parts[0].Contains("base64") ? Encoding.UTF8.GetString(Convert.FromBase64String(parts[1].Trim())) : parts[1];
-    }).ToArray();
-
     /// <summary>The html between two markers (the dashboard's section headings).</summary>
     static string Section(string html, string from, string to)
     {
@@ -72,7 +65,7 @@ public class TormeVioPagesTests
         b.Get("Account/Forgot.aspx");
         b.Post(new() { ["EmailTX"] = email }, "GetPWordButton");
         Assert.Contains("check your inbox", b.Html);
-        Assert.Contains(MailBodies(email), m => m.Contains("Password: " + password));
+        Assert.Contains(SiteFixture.Mails(email), m => m.Contains("Password: " + password));
         b.Post(new() { ["EmailTX"] = "nobody" + U() + "@example.org" }, "GetPWordButton");
         Assert.Contains("not in the database", b.Html);
     }
@@ -96,7 +89,7 @@ public class TormeVioPagesTests
         Assert.Contains("has been added", b.Html);
         Assert.Equal($"IP,|2,|{c.Ips[0]}|1|0|{B64("Reg-1234")}", SiteFixture.Scalar(
             "select roles || '|' || region || '|' || ip_id || '|' || active || '|' || send_email || '|' || password from \"user\" where email = $1", email));
-        Assert.Contains(MailBodies(email), m => m.Contains("Hello Ann") && m.Contains("Password: Reg-1234"));
+        Assert.Contains(SiteFixture.Mails(email), m => m.Contains("Hello Ann") && m.Contains("Password: Reg-1234"));
         b.Post(form, "AddUserButton");
         Assert.Contains("already been added", b.Html);
         Assert.Equal(1L, SiteFixture.Scalar("select count(*) from \"user\" where email = $1", email));
@@ -111,10 +104,13 @@ public class TormeVioPagesTests
         b.Get("Users.aspx");
         var row = Regex.Match(b.Html, "<tr[^>]*>(?:(?!</tr>).)*" + Regex.Escape(email), RegexOptions.Singleline).Value;
         string edit = Regex.Match(row, @"Edit\$\d+").Value;
-        b.Post(new(), eventTarget: "GridView1", eventArgument: edit);
-        string input = Regex.Match(b.Html, "name=\"([^\"]+)\"[^>]*value=\"" + first + "\"").Groups[1].Value;
-        b.Post(new() { [input] = "Edited" + first }, eventTarget: "GridView1", eventArgument: edit.Replace("Edit", "Update"));
-        Assert.Equal("Edited" + first, SiteFixture.Scalar("select first_name from \"user\" where email = $1", email));
+        b.Post(new(), eventTarget: "ctl00$MainContent$GridView1", eventArgument: edit);
+        string input = Regex.Match(Regex.Match(b.Html, "<input[^>]*value=\"" + first + "\"[^>]*>").Value, "name=\"([^\"]+)\"").Groups[1].Value;
+        string update = Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]+)&#39;,&#39;&#39;\)"">Update").Groups[1].Value;
+        var form = Regex.Matches(b.Html, "<input (?![^>]*disabled)[^>]*type=\"checkbox\"[^>]*name=\"([^\"]+)\"[^>]*checked").ToDictionary(m => m.Groups[1].Value, m => "on");
+        form[input] = "Edited" + first;
+        b.Post(form, eventTarget: update);
+        Assert.Equal("Edited" + first + "|1", SiteFixture.Scalar("select first_name || '|' || active from \"user\" where email = $1", email));
         Assert.Contains("Edited" + first, b.Html);
     }
 
@@ -172,10 +168,10 @@ public class TormeVioPagesTests
         b.Post(new() { [b.Name("QuarterlyReportsButton") + ".x"] = "1", [b.Name("QuarterlyReportsButton") + ".y"] = "1" });
         Assert.EndsWith("RendaLix/Home.aspx", b.Url);
 
-        var ip = Browser.LoggedIn(NewUser("IP,", "Ip-12345"), "Ip-12345");
-        ip.Get("Default.aspx");
-        Assert.Contains(c.Name, ip.Html);
-        Assert.DoesNotContain("GenerateReportButton", ip.Html);
+        var ipUser = Browser.LoggedIn(NewUser("IP,", "Ip-12345"), "Ip-12345");
+        ipUser.Get("Default.aspx");
+        Assert.Contains(c.Name, ipUser.Html);
+        Assert.DoesNotContain("GenerateReportButton", ipUser.Html);
     }
 
     [Fact]
@@ -220,10 +216,12 @@ public class TormeVioPagesTests
                     c.Ips[0], q, c.Year, c.Id, mark + q + u);
         }
         var b = Browser.LoggedIn();
+        b.Get("Default.aspx");
+        string page = b.Html, url = b.Url;
         for (int type = 1; type <= 7; type++)
             foreach (int period in new[] { 1, 5 })
             {
-                b.Get("Default.aspx");
+                (b.Html, b.Url) = (page, url);
                 b.Post(new() { ["CallList"] = c.Id.ToString(), ["YearList"] = c.Year.ToString(), ["ReportPeriodList"] = period.ToString(),
                     ["ReportTypeList"] = type.ToString() }, "GenerateReportButton");
                 Assert.Equal("application/pdf", b.Response.Content.Headers.ContentType?.MediaType);

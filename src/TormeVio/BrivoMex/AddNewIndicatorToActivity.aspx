@@ -43,10 +43,10 @@
     <asp:Table ID="Table2" runat="server">
         <asp:TableRow><asp:TableCell><asp:Label ID="Label7" runat="server" Text="Outcome" /></asp:TableCell>
             <asp:TableCell><custom:customDropDownList ID="OutcomeList" runat="server" DataSourceID="OutcomeDataSource" DataTextField="outcome_id" DataValueField="outcome_id" AutoPostBack="true" OnSelectedIndexChanged="OutcomeList_SelectedIndexChanged" OnDataBound="OutcomeList_DataBound" />
-                <asp:Label ID="OutcomeLabel" runat="server" /><asp:RequiredFieldValidator ID="V3" runat="server" ControlToValidate="OutcomeList" InitialValue="N/A" ErrorMessage="Choose an outcome" /></asp:TableCell></asp:TableRow>
+                <asp:Label ID="OutcomeLabel" runat="server" /><asp:RequiredFieldValidator ID="V3" runat="server" ControlToValidate="OutcomeList" InitialValue="N/A" ValidationGroup="Indicator" ErrorMessage="Choose an outcome" /></asp:TableCell></asp:TableRow>
         <asp:TableRow><asp:TableCell><asp:Label ID="Label3" runat="server" Text="Output" /></asp:TableCell>
             <asp:TableCell><custom:customDropDownList ID="OutputList" runat="server" DataTextField="output_id" DataValueField="output_id" AutoPostBack="true" OnSelectedIndexChanged="OutputList_SelectedIndexChanged" OnDataBound="OutputList_DataBound" />
-                <asp:Label ID="OutputLabel" runat="server" /><asp:RequiredFieldValidator ID="V4" runat="server" ControlToValidate="OutputList" ErrorMessage="Choose an output" /></asp:TableCell></asp:TableRow>
+                <asp:Label ID="OutputLabel" runat="server" /><asp:RequiredFieldValidator ID="V4" runat="server" ControlToValidate="OutputList" ValidationGroup="Indicator" ErrorMessage="Choose an output" /></asp:TableCell></asp:TableRow>
         <asp:TableRow><asp:TableCell><asp:Label ID="Label5" runat="server" Text="Output indicator" /></asp:TableCell>
             <asp:TableCell><custom:customDropDownList ID="IndicatorList" runat="server" DataTextField="output_indicator_id" DataValueField="indicator_id" AutoPostBack="true" OnSelectedIndexChanged="IndicatorList_SelectedIndexChanged" OnDataBound="IndicatorList_DataBound"><asp:ListItem>N/A</asp:ListItem></custom:customDropDownList>
                 <asp:Label ID="IndicatorLabel" runat="server" /></asp:TableCell></asp:TableRow>
@@ -55,7 +55,7 @@
                 <ajaxToolkit:AutoCompleteExtender ID="AutoCompleteExtender1" runat="server" TargetControlID="ProcessIndicatorTextBox" ServicePath="~/BrivoMex/Classes/AutoComplete.asmx" ServiceMethod="AutoCompleteAjaxRequest" MinimumPrefixLength="1" />
                 <asp:HiddenField ID="ProcessIndicatorIdHiddenField" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <asp:CustomValidator ID="IndicatorCustomValidator" runat="server" OnServerValidate="IndicatorCustomValidator_ServerValidate" ErrorMessage="Choose an output indicator or type a process indicator, not both." /><br />
-    <asp:Button ID="SaveIndicatorBtn" runat="server" Text="Save the indicator" OnClick="SaveIndicatorBtn_Click" />
+    <asp:CustomValidator ID="IndicatorCustomValidator" runat="server" OnServerValidate="IndicatorCustomValidator_ServerValidate" ValidationGroup="Indicator" ErrorMessage="Choose an output indicator or type a process indicator, not both." /><br />
+    <asp:Button ID="SaveIndicatorBtn" runat="server" Text="Save the indicator" ValidationGroup="Indicator" OnClick="SaveIndicatorBtn_Click" />
     <asp:Button ID="ReturnBtn" runat="server" Text="Add another activity" CausesValidation="false" OnClick="ReturnBtn_Click" />
 </asp:Content>

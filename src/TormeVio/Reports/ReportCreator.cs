@@ -106,8 +106,7 @@ namespace TormeVio.Reports
                 // filename=Narrative Report for B.pdf".
                 Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
                 Response.BinaryWrite(fileBytes);
-                // Flush sends the buffered file. The page continues its normal lifecycle after
-                // this call returns.
+                // Flush sends the buffered file; the caller then ends the response.
                 Response.Flush();
             }
             else
