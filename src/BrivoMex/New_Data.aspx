@@ -13,8 +13,8 @@
         <asp:TableRow><asp:TableCell><asp:Label ID="Label8" runat="server" Text="Call" /></asp:TableCell><asp:TableCell>
             <asp:UpdatePanel ID="up1" runat="server"><ContentTemplate>
                 <asp:DropDownList ID="RFPList" runat="server" DataSourceID="RFPDataSource" DataTextField="RFP_name" DataValueField="RFP_id" AppendDataBoundItems="true" AutoPostBack="true" OnSelectedIndexChanged="RFPList_SelectedIndexChanged">
-                    <asp:ListItem Value="" Text="Choose a call" Enabled="false" /></asp:DropDownList>
-                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="RFPList" ErrorMessage="Required" />
+                    <asp:ListItem Value="0" Text="Choose a call" /></asp:DropDownList>
+                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="RFPList" InitialValue="0" ErrorMessage="Required" />
                 <asp:Label ID="Label2" runat="server" Text="Partner" />
                 <custom:customDropDownList ID="IPList" runat="server" DataTextField="abbreviation" DataValueField="ip_id" OnDataBound="IPList_DataBound" />
                 <asp:RequiredFieldValidator ID="V2" runat="server" ControlToValidate="IPList" ErrorMessage="Required" />
@@ -31,7 +31,7 @@
     <asp:Button ID="CancelActivityBtn" runat="server" Text="Cancel" CausesValidation="false" OnClick="CancelActivityBtn_Click" />
     <asp:HiddenField ID="popupfield" runat="server" />
     <ajaxToolkit:ModalPopupExtender ID="mp1" runat="server" TargetControlID="CancelActivityBtn" PopupControlID="Panel1" />
-    <asp:Panel ID="Panel1" runat="server" BackColor="White" BorderStyle="Solid" BorderWidth="1" Style="padding:1em">
+    <asp:Panel ID="Panel1" runat="server" BackColor="White" BorderStyle="Solid" BorderWidth="1">
         <p>Discard this activity?</p>
         <asp:HyperLink ID="DiscardLink" runat="server" NavigateUrl="~/BrivoMex/WorkPlanView.aspx" Text="Yes, discard it" />
         <asp:Button ID="CancelBtn" runat="server" Text="No, go on" CausesValidation="false" OnClick="CancelBtn_Click" />

@@ -10,7 +10,7 @@ namespace TormeVio
     {
         /// <summary>
         /// The code links to extensionless addresses such as "~/RendaLix/Project/Saved_Projects/":
-        /// serve them from the page of that name.
+        /// send them on to the page of that name (so that its postbacks go to that page too).
         /// </summary>
         protected void Application_BeginRequest(object sender, EventArgs e)
         {
@@ -22,7 +22,7 @@ namespace TormeVio
 
                 if (File.Exists(Server.MapPath(page)))
                 {
-                    Context.RewritePath(page, false);
+                    Response.Redirect(page + Request.Url.Query);
                 }
             }
         }

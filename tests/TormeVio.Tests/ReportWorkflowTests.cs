@@ -22,7 +22,7 @@ public class ReportData
     public ReportData()
     {
         I("insert into programme_outcome (outcome_id, thematic_area, name) values ($1, $2, $2) returning outcome_id", Outcome, "Area " + Tag);
-        Call = I("insert into rfp (rfp_name) values ($1) returning rfp_id", "Call " + Tag);
+        Call = I("insert into rfp (rfp_name, budget) values ($1, 1000) returning rfp_id", "Call " + Tag);
         Ip = Partner("A");
         OtherIp = Partner("B");
         Donor = I("insert into donor (name) values ($1) returning donor_id", "Donor " + Tag);
@@ -79,7 +79,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         return y;
     }
 
-    static void Open(Browser b, int year) { b.Get("RendaLix/Project/Saved_Projects.aspx"); Command(b, "access", year); }
+    void Open(Browser b, int year) { b.Get("RendaLix/Project/Saved_Projects.aspx"); Command(b, "access", year); }
 
     /// <summary>Creates partner A's report of a new year, writes its context and submits it.</summary>
     (int Id, int Year) Submitted()
@@ -92,17 +92,27 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         return y;
     }
 
-    static Browser Review(Browser b, string list, int year) { b.Get(list); Command(b, "view", year); return b; }
+    Browser Review(Browser b, string list, int year) { b.Get(list); Command(b, "view", year); return b; }
     const string SubmittedList = "RendaLix/Programme/Submitted_Project_Reports.aspx", ApprovedList = "RendaLix/CO/Approved_Project_Reports.aspx",
         ArchivedList = "RendaLix/Archived_Project_Reports.aspx";
 
-    /// <summary>Posts the grid command (a link's __doPostBack, or a submit button) in the row showing the year.</summary>
-    static void Command(Browser b, string command, int year)
+    const string PostBack = @"__doPostBack\(&#39;([^&']+)&#39;,&#39;";
+
+    /// <summary>Posts the grid command of this fixture's row showing the year.</summary>
+    void Command(Browser b, string command, int year)
     {
-        string row = b.Html.Split("<tr").First(r => r.Contains(">" + year + "<") && r.Contains(command, StringComparison.OrdinalIgnoreCase));
-        var m = Regex.Match(row, @"__doPostBack\((?:'|&#39;)(.+?)(?:'|&#39;),(?:'|&#39;)(" + command + @"\$\d+)");
-        if (m.Success) b.Post(new(), eventTarget: m.Groups[1].Value, eventArgument: m.Groups[2].Value);
-        else b.Post(new(), Regex.Match(row, "name=\"([^\"]+)\"[^>]*value=\"" + command + "\"").Groups[1].Value);
+        string row = b.Html.Split("<tr").First(r => r.Contains(d.Tag) && r.Contains(">" + year + "<") && r.Contains(command + "$"));
+        var m = Regex.Match(row, PostBack + "(" + command + @"\$\d+)");
+        b.Post(new(), eventTarget: m.Groups[1].Value, eventArgument: m.Groups[2].Value);
+    }
+
+    /// <summary>Clicks the first link or button with that text after the grid's id (Edit, Update, Delete).</summary>
+    static void Click(Browser b, string grid, string text, Dictionary<string, string> fields = null)
+    {
+        string h = b.Html[b.Html.IndexOf(grid)..];
+        var m = Regex.Match(h, PostBack + "([^&']*)&#39;\\)\"(?: /)?>" + text + "<");
+        if (!m.Success) m = Regex.Match(h, "value=\"" + text + "\"[^>]*" + PostBack + "([^&']*)");
+        b.Post(fields ?? new(), eventTarget: m.Groups[1].Value, eventArgument: m.Groups[2].Value);
     }
 
     static void AssertPdf(Browser b, params string[] texts)
@@ -112,7 +122,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         foreach (var t in texts) Assert.Contains(t, pdf);
     }
 
-    static string Label(Browser b, string id) => Regex.Match(b.Html, "id=\"[^\"]*" + id + "\"[^>]*>([^<]*)<").Groups[1].Value;
+    static string Label(Browser b, string id) => Regex.Match(b.Html, "id=\"[^\"]*" + id + "[^\"]*\"[^>]*>([^<]*)<").Groups[1].Value;
 
     /// <summary>Posts the form as multipart/form-data with a JPEG file in the field.</summary>
     static void Upload(Browser b, string field, string caption, string button)
@@ -136,7 +146,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         var b = As("ip");
         var y = Create(b, d.Ip);
         Assert.Contains("window.location ='/TormeVio/RendaLix/Project/Saved_Projects/'", b.Html);
-        Assert.Contains("P" + "B" + d.Tag, b.Html);
+        Assert.Contains("PB" + d.Tag, b.Html);
         Assert.Equal("1000", State(y.Id));
         Assert.Equal(Convert.ToInt32(SiteFixture.Scalar("select count(*) from beneficiary where active = 1")), Count("ip_direct_beneficiary", y.Id));
         Assert.Equal(1, Count("indicator_result", y.Id));
@@ -166,7 +176,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         Command(b, "pdf", y.Year);
         AssertPdf(b, "ip_name: PA" + d.Tag, "year: " + y.Year);
         Open(b, y.Year);
-        Assert.EndsWith("/RendaLix/Project/Project_Report/", b.Url);
+        Assert.Contains("/RendaLix/Project/Project_Report", b.Url);
         Assert.Equal(d.A, Label(b, "ProjectLabel"));
         Assert.Equal(y.Year + "", Label(b, "YearLabel"));
         Assert.Equal("Q1", Label(b, "ReportPeriodLabel"));
@@ -188,7 +198,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         Assert.Contains("You cannot access this document", b.Html);
         b = Browser.LoggedIn();
         Open(b, y.Year);
-        Assert.EndsWith("/RendaLix/Project/Project_Report/", b.Url);
+        Assert.Contains("/RendaLix/Project/Project_Report", b.Url);
     }
 
     [Fact]
@@ -213,12 +223,12 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         }
         b.Post(new() { ["IndirectBeneficiariesTextBox"] = "120" }, "IB_Btn");
         Assert.Equal(120, Col("beneficiaries", y.Id));
-        Command(b, "Edit", 0);
-        b.Post(new() { ["TextBox2"] = "5", ["TextBox3"] = "7" }, eventTarget: b.Name("BeneficiaryGridView"), eventArgument: "Update$0");
+        Click(b, "BeneficiaryGridView", "Edit");
+        Click(b, "BeneficiaryGridView", "Update", new() { ["TextBox2"] = "5", ["TextBox3"] = "7" });
         Assert.Equal("12", Label(b, "GrandTotal"));
         Assert.Equal(12, Convert.ToInt32(SiteFixture.Scalar("select sum(male + female) from ip_direct_beneficiary" + Key, d.Ip, y.Id, d.Call)));
-        b.Post(new(), eventTarget: OutputGrid(b), eventArgument: "Edit$0");
-        b.Post(new() { ["ResultTextBox"] = "Result " + t, ["StatusList"] = "3" }, eventTarget: OutputGrid(b), eventArgument: "Update$0");
+        Click(b, "OutputGridView", "Edit");
+        Click(b, "OutputGridView", "Update", new() { ["ResultTextBox"] = "Result " + t, ["StatusList"] = "3" });
         Assert.Equal("Result " + t, SiteFixture.Scalar("select result from indicator_result" + Key + " and status_id = 3", d.Ip, y.Id, d.Call));
         b.Post(new() { ["M_and_EActivityTextBox"] = "Visit " + t, ["ObservationTextBox"] = "o", ["M_and_ERecommendationTextBox"] = "r", ["ActionTakenTextBox"] = "a" }, "M_and_EButton");
         b.Post(new() { ["RiskTextBox"] = "Risk " + t, ["MitigationTextBox"] = "m" }, "RiskAndMitigationButton");
@@ -244,12 +254,10 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         AssertPdf(b, texts.Keys.Select(c => c + ": " + c + " " + t).ToArray());
         Open(b, y.Year);
         b.Post(new(), "SubmitButton");
-        Assert.EndsWith("/RendaLix/Project/Saved_Projects/", b.Url);
+        Assert.Contains("/RendaLix/Project/Saved_Projects", b.Url);
         Assert.Equal("0100", State(y.Id));
         Assert.NotNull(Col("submission_date", y.Id) as DateTime?);
     }
-
-    static string OutputGrid(Browser b) => Regex.Match(b.Html, @"id=""([^""]*OutputGridView)""").Groups[1].Value.Replace('_', '$');
 
     [Fact]
     public void ProgrammeReturnsThenApprovesAReport()
@@ -260,7 +268,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         Command(b, "pdf", y.Year);
         AssertPdf(b, "project_context: Context " + d.Tag);
         Review(b, SubmittedList, y.Year);
-        Assert.EndsWith("/RendaLix/Programme/Submitted_Report/", b.Url);
+        Assert.Contains("/RendaLix/Programme/Submitted_Report", b.Url);
         Assert.Equal(y.Year + "", Label(b, "YearLabel"));
         Assert.Equal("Q1", Label(b, "ReportPeriodLabel"));
         b.Post(new() { ["ChallengesTextBox"] = "Checked " + d.Tag }, "ChallengesButton");
@@ -326,6 +334,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         b.Get(ArchivedList);
         Command(b, "pdf", y.Year);
         AssertPdf(b, "project_context: Context " + d.Tag);
+        b.Get(ArchivedList);
         Command(b, "return", y.Year);
         Assert.Equal("0010", State(y.Id));
     }

@@ -1,6 +1,5 @@
 // The partner's report page: the review page's sections, keyed by the session keys Saved_Projects sets, and Submit.
 using System;
-using System.IO;
 using System.Linq;
 using TormeVio.Data_Access;
 
@@ -21,7 +20,6 @@ namespace RendaLix.Project
             rprt = (int)Session["ReportPeriod"];
             yr = (int)Session["Year"];
             rfp = (int)Session["Call"];
-            Directory.CreateDirectory(Server.MapPath("~/RendaLix/ip_photos"));
             populateListofDonors(proj, rprt, yr, rfp);
             populateReport(proj, rprt, yr, rfp);
             ImageGrid.IP_ID = proj.ToString();
