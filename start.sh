@@ -55,7 +55,7 @@ http {
   }
 }
 CONF
-[ -f logs/nginx/nginx.pid ] && kill "$(cat logs/nginx/nginx.pid)" 2>/dev/null && sleep 1 || true
+pkill -f 'nginx -c .*logs/nginx/nginx.conf' && sleep 1 || true
 nginx -c "$PWD/logs/nginx/nginx.conf"
 for i in $(seq 1 120); do
   if curl -sf -o /dev/null http://127.0.0.1:8080/TormeVio/Account/Login.aspx; then echo "Site started: http://127.0.0.1:8080/TormeVio/"; exit 0; fi

@@ -192,16 +192,12 @@ public class MonitoringPlanTests
         var s = NewSetup();
         ProcessIndicator("Train teachers " + s.U);
         SiteFixture.Scalar("update indicator set name = $1 where indicator_id = $2", "Output " + s.U, s.Indicator);
-        var login = new Browser(false);
-        login.Get("Account/Login.aspx");
-        login.Post(new() { ["Username"] = SiteFixture.Admin, ["Password"] = SiteFixture.AdminPassword }, "LogInButton");
-        var request = new HttpRequestMessage(HttpMethod.Post, Browser.Base + "BrivoMex/Classes/AutoComplete.asmx/AutoCompleteAjaxRequest")
+        var b = Browser.LoggedIn();
+        b.Send(new HttpRequestMessage(HttpMethod.Post, Browser.Base + "BrivoMex/Classes/AutoComplete.asmx/AutoCompleteAjaxRequest")
         {
             Content = new StringContent("{\"prefixText\":\"" + s.U + "\",\"count\":10}", Encoding.UTF8, "application/json"),
-        };
-        request.Headers.Add("Cookie", string.Join("; ", login.Response.Headers.GetValues("Set-Cookie").Select(c => c.Split(';')[0])));
-        var response = new HttpClient().Send(request);
-        var names = JsonDocument.Parse(response.Content.ReadAsStringAsync().Result).RootElement.GetProperty("d").EnumerateArray().Select(e => e.GetString());
+        });
+        var names = JsonDocument.Parse(b.Html).RootElement.GetProperty("d").EnumerateArray().Select(e => e.GetString());
         Assert.Equal(new[] { "Train teachers " + s.U }, names);
     }
 

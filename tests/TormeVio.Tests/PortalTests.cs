@@ -47,15 +47,6 @@ public class PortalTests
         b.Post(form, eventTarget: args.Groups[1].Value, eventArgument: args.Groups[2].Value);
     }
 
-    /// <summary>The forms cookie of a new administrator login, for requests made outside a Browser.</summary>
-    static string AuthCookie()
-    {
-        var b = new Browser(false);
-        b.Get("Account/Login.aspx");
-        b.Post(new() { ["Username"] = SiteFixture.Admin, ["Password"] = SiteFixture.AdminPassword }, "LogInButton");
-        return string.Join("; ", b.Response.Headers.GetValues("Set-Cookie").Select(c => c.Split(';')[0]));
-    }
-
     /// <summary>The name of the text box that shows <paramref name="value"/>.</summary>
     static string Box(Browser b, string value) => Regex.Match(b.Html, "value=\"" + value + "\" name=\"([^\"]*)\"").Groups[1].Value;
 
@@ -319,9 +310,8 @@ public class PortalTests
         var file = new ByteArrayContent(Encoding.UTF8.GetBytes("%PDF contract"));
         file.Headers.ContentType = new MediaTypeHeaderValue("application/pdf");
         content.Add(file, "file", "contract.pdf");
-        var upload = new HttpRequestMessage(HttpMethod.Post, b.Url + "&contextKey=ContractFileUpload&fileId=1") { Content = content };
-        upload.Headers.Add("Cookie", AuthCookie());
-        Assert.True(new HttpClient(new HttpClientHandler { UseCookies = false }).Send(upload).IsSuccessStatusCode);
+        b.Send(new HttpRequestMessage(HttpMethod.Post, b.Url + "&contextKey=ContractFileUpload&fileId=1") { Content = content });
+        Assert.True(b.Response.IsSuccessStatusCode);
         Assert.Equal($"{call}/{name}/Contract/contract.pdf", Sql("select contract from implementing_partner_metadata where ip_id = $1", ip));
         Assert.True(File.Exists(Path.Combine(SiteFixture.Root, "site/Document_Upload", call, name, "Contract/contract.pdf")));
 

@@ -1,5 +1,4 @@
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -137,7 +136,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         form.Add(file, b.Name(field), "photo.jpg");
         string action = WebUtility.HtmlDecode(Regex.Match(Regex.Match(b.Html, "<form[^>]*>").Value, "action=\"([^\"]*)\"").Groups[1].Value);
         var req = new HttpRequestMessage(HttpMethod.Post, new Uri(new Uri(b.Url), action)) { Content = form };
-        typeof(Browser).GetMethod("Send", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, [req]);
+        b.Send(req);
     }
 
     [Fact]

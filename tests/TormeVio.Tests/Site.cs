@@ -94,7 +94,7 @@ public class Browser
         return m ?? id;
     }
 
-    string Send(HttpRequestMessage req)
+    public string Send(HttpRequestMessage req)
     {
         Response = http.Send(req);
         Url = Response.RequestMessage.RequestUri.ToString();
