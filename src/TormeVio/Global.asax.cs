@@ -28,18 +28,6 @@ namespace TormeVio
         }
 
         /// <summary>
-        /// On .NET the ThreadAbortException of Response.Redirect outlives the catch blocks that wrap it (as in
-        /// MyProfile's save); Mono lets the wrapping exception through: let such a redirect go ahead.
-        /// </summary>
-        protected void Application_Error(object sender, EventArgs e)
-        {
-            if (Response.IsRequestBeingRedirected)
-            {
-                Server.ClearError();
-            }
-        }
-
-        /// <summary>
         /// Login stores the roles ("Administrator,") in the ticket's UserData; make them the user's roles.
         /// </summary>
         protected void Application_PostAuthenticateRequest(object sender, EventArgs e)

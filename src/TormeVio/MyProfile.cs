@@ -54,7 +54,7 @@ namespace TormeVio
                     Response.Redirect("~/MyProfile.aspx");
                 }
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
 
                 throw new Exception("PROFILE ERROR: " + ex.Message + " " + ex.StackTrace);

@@ -55,9 +55,9 @@ public class Browser
     public string Html = "", Url = "";
     public HttpResponseMessage Response;
 
-    public Browser(bool follow = true)
+    public Browser()
     {
-        http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = follow })
+        http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() })
         { Timeout = TimeSpan.FromMinutes(5) };
     }
 
