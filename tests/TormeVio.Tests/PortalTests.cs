@@ -331,10 +331,14 @@ public class PortalTests
         Sql("insert into indicator (indicator_type_id, output_indicator_id, output_id, name) values (2, $1, $2, 'x')", other, output);
         int plan = (int)Sql("insert into monitoring_plan (ip_id, rfp_id) values ($1, $2) returning monitoring_plan_id", ip, rfp);
         Sql("insert into activity_indicator_connector (monitoring_plan_id, outcome_id, output_id, indicator_id) select $1, outcome_id, output_id, $2 from programme_output where output_id = $3", plan, ind, output);
-        var b = User("Administrator,", ip);
+        var b = User("Administrator,");
         b.Get("RendaLix/CO/Outcome_Indicators.aspx");
         Assert.Contains(oi, b.Html);
+        b = User("IP,", ip);
+        b.Get("RendaLix/CO/Outcomes.aspx");
+        Assert.Contains("Account/Login.aspx?ReturnUrl=", b.Url);
         b.Get("RendaLix/CO/Process_Indicators.aspx");
+        Assert.EndsWith("RendaLix/CO/Process_Indicators.aspx", b.Url);
         string all = b.Html[..b.Html.IndexOf("GridView2")], partners = b.Html[b.Html.IndexOf("GridView2")..];
         Assert.Contains(mine, all);
         Assert.Contains(other, all);
