@@ -53,6 +53,7 @@ namespace BrivoMex
             }
             catch (Exception ex)
             {
+                if (sqlConnection != null) sqlConnection.Close();
                 // Rethrowing keeps only the message, so the original exception type and stack
                 // trace are lost.
                 throw new Exception(ex.Message);
@@ -342,6 +343,7 @@ namespace BrivoMex
                 }
 
                 db.monitoring_plan.Remove(_delPlan);
+                db.SaveChanges();
             }
             catch(Exception ex)
             {
@@ -349,10 +351,8 @@ namespace BrivoMex
             }
             finally
             {
-                // SaveChanges and the rebind run in finally, so they also run after an exception
-                // has been rethrown. Any removals already queued before the failure are then
-                // saved.
-                db.SaveChanges();
+                // The rebind runs in finally, so it also runs after an exception has been
+                // rethrown; removals queued before a failure are not saved.
                 this.BindGrid();
             }
         }

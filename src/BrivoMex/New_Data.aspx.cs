@@ -217,18 +217,11 @@ namespace BrivoMex
                     plan_frequency.report_period_id = int.Parse(item.Value.Trim());
                     db.monitoring_data_collection_frequency_connector.Add(plan_frequency);
                 }
-            }
-            catch (Exception ex)
-            {
-                // Rethrowing only the message drops the original exception type and stack trace.
-                throw new Exception(ex.Message);
-            }
-            finally
-            {
-                // Runs even after an exception in the try block has been rethrown as a new
-                // Exception. The plan is saved only when the page validators pass and
-                // IndicatorValue is empty; otherwise nothing is added or saved. Any connector rows
-                // already queued on db are then discarded along with the context.
+
+                // Reached only when every value above was read. The plan is saved only when the
+                // page validators pass and IndicatorValue is empty; otherwise nothing is added or
+                // saved. Any connector rows already queued on db are then discarded along with the
+                // context.
                 if (Page.IsValid && (IndicatorValue.Value == string.Empty || IndicatorValue.Value == ""))
                 {
                     db.monitoring_plan.Add(plan);
@@ -239,6 +232,11 @@ namespace BrivoMex
                     string redirectTo = "AddNewIndicatorToActivity.aspx?activity=" + plan.monitoring_plan_id.ToString();
                     Response.Redirect(redirectTo, true);
                 }
+            }
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
+            {
+                // Rethrowing only the message drops the original exception type and stack trace.
+                throw new Exception(ex.Message);
             }
         }
     }

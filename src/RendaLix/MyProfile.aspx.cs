@@ -69,7 +69,7 @@ namespace RendaLix
                     Response.Redirect("~/MyProfile.aspx");
                 }
             }
-            catch (Exception e1)
+            catch (Exception e1) when (!(e1 is System.Threading.ThreadAbortException))
             {
                 throw new Exception("PROFILE ERROR: " + e1.Message + " " + e1.StackTrace);
             }

@@ -142,10 +142,9 @@ namespace TormeVio
                     foreach (var row in bensPerCall)
                     {
 
-                        // The code reads .Value without checking, so a row with a null male or
-                        // female count throws here.
-                        direct_male = direct_male + row.male.Value;
-                        direct_female = direct_female + row.female.Value; 
+                        // A null male or female count adds nothing.
+                        direct_male = direct_male + row.male.GetValueOrDefault();
+                        direct_female = direct_female + row.female.GetValueOrDefault(); 
 
 
                     }
@@ -206,8 +205,8 @@ namespace TormeVio
                 BarChartTableRow.Cells.Add(tempCell);
 
                 AjaxControlToolkit.BarChart chart = new AjaxControlToolkit.BarChart();
-                // The bar chart ID is the numeric call id while the pie chart ID is the call name,
-                // so the two controls for one call never share an ID.
+                // The bar chart ID is the numeric call id while the pie chart ID is "Pie" and the
+                // call id, so the two controls for one call never share an ID.
                 chart.ID = call.RFP_id.ToString();
                 chart.ChartTitle = call.RFP_name;
                 chart.ChartType = AjaxControlToolkit.BarChartType.Column;
@@ -344,6 +343,10 @@ namespace TormeVio
                     {
                         ipStatusDataCell.Text="Ongoing/Completed";
                     }
+                    else if ((delayed == completed) && (delayed > ongoing))
+                    {
+                        ipStatusDataCell.Text = "Delayed/Completed";
+                    }
                     //#####################################################################
 
                 }
@@ -417,9 +420,9 @@ namespace TormeVio
                 TableCell tempCell = new TableCell();
                 CallTableRow.Cells.Add(tempCell);
                 AjaxControlToolkit.PieChart chart = new AjaxControlToolkit.PieChart();
-                // The call name becomes the control ID, so two calls with the same name produce
-                // duplicate IDs on the page.
-                chart.ID = RFP.RFP_name;
+                // The call id makes the control ID, so two calls with the same name still get
+                // their own IDs.
+                chart.ID = "Pie" + RFP.RFP_id;
                 //set the chart stylings
                 chart.ChartTitle = RFP.RFP_name;
                 chart.ChartHeight = "300";

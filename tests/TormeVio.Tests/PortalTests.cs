@@ -92,7 +92,8 @@ public class PortalTests
     public void CallsListTheirPartnersWhichCanBeEditedAndDeleted()
     {
         string call = U("Call"), name = U("IP");
-        int ip = Partner(name, Call(call));
+        int rfp = Call(call), ip = Partner(name, rfp), other = Call(U("Call"));
+        Sql("insert into implementing_partner_metadata (rfp_id, ip_id) values ($1, $2)", other, ip);
         var b = Browser.LoggedIn();
         b.Get("RendaLix/CO/Call_For_Proposals.aspx");
         Assert.Contains(call, b.Html);
@@ -101,7 +102,9 @@ public class PortalTests
         Assert.Equal(name + "x", Sql("select name from implementing_partner where ip_id = $1", ip));
         Assert.Contains("AB" + name, b.Html);
         Command(b, name + "x", "Delete");
-        Assert.Equal(0L, Count("select count(*) from implementing_partner where ip_id = $1", ip));
+        Assert.Equal(0L, Count("select count(*) from implementing_partner_metadata where ip_id = $1 and rfp_id = $2", ip, rfp));
+        Assert.Equal(1L, Count("select count(*) from implementing_partner_metadata where ip_id = $1 and rfp_id = $2", ip, other));
+        Assert.Equal(1L, Count("select count(*) from implementing_partner where ip_id = $1", ip));
     }
 
     [Fact]
@@ -113,6 +116,9 @@ public class PortalTests
         b.Post(new() { ["CallNameTxBx"] = call, ["DefinationTxBx"] = "About", ["BudgetTxBx"] = "2500.50" }, "SaveBtn");
         Assert.Equal(2500.50m, Sql("select budget from rfp where rfp_name = $1", call));
         Assert.Contains(call, b.Html);
+        b.Post(new() { ["CallNameTxBx"] = call + "b", ["DefinationTxBx"] = "About", ["BudgetTxBx"] = "100000000000000000000" }, "SaveBtn");
+        Assert.Contains("Database Error", b.Html);
+        Assert.Equal(0L, Count("select count(*) from rfp where rfp_name = $1", call + "b"));
     }
 
     [Fact]
@@ -129,6 +135,12 @@ public class PortalTests
         b.Post(fields, "SaveBtn");
         Assert.Contains("already assigned", b.Html);
         Assert.Equal(1L, Count("select count(*) from implementing_partner_metadata where rfp_id = $1 and ip_id = $2", rfp, ip));
+        int gone = Partner(U("IP"));
+        b.Get("RendaLix/CO/Edit/AddIPtoCall.aspx");
+        Sql("delete from implementing_partner where ip_id = $1", gone);
+        b.Post(new() { ["CallList"] = rfp.ToString(), ["IPList"] = gone.ToString() }, "SaveBtn");
+        Assert.Contains("Database Error", b.Html);
+        Assert.DoesNotContain(">Saved<", b.Html);
     }
 
     [Fact]
@@ -206,6 +218,12 @@ public class PortalTests
         Assert.Equal(output, Sql("select output_id from indicator where output_indicator_id = $1 and indicator_type_id = 1", id));
         b.Get("RendaLix/CO/Output_Indicators.aspx");
         Assert.Contains(id, b.Html);
+        string gone = Output();
+        b.Get("RendaLix/CO/Edit/AddOutputIndicator.aspx");
+        Sql("delete from programme_output where output_id = $1", gone);
+        b.Post(new() { ["OutputList"] = gone, ["IndicatorIDTextBox"] = id + "b" }, "SaveButton");
+        Assert.Contains("Database Error", b.Html);
+        Assert.DoesNotContain("SAVED", b.Html);
     }
 
     [Fact]
@@ -293,6 +311,9 @@ public class PortalTests
         Assert.Contains(">" + year + "<", b.Html);
         Assert.Contains("Annual", b.Html);
         Assert.Equal(1L, Count("select count(*) from year where year = $1", year));
+        b.Post(new() { ["YearTX"] = "twenty" }, "SaveButton");
+        Assert.Contains("Database Error", b.Html);
+        Assert.DoesNotContain("SaveButton_Click", b.Html);
     }
 
     [Fact]

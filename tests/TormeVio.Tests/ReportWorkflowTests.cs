@@ -69,12 +69,12 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
     /// <summary>saved, submitted, approved and archived as four digits.</summary>
     string State(int y) => (string)Col("format('%s%s%s%s', coalesce(saved, 0), coalesce(submitted, 0), coalesce(approved, 0), coalesce(archived, 0))", y);
 
-    (int Id, int Year) Create(Browser b, int ip, decimal budget = 0)
+    (int Id, int Year) Create(Browser b, int ip, decimal budget = 0, string editor = null)
     {
         var y = d.NewYear(budget);
         b.Get("RendaLix/Project/Add_Report.aspx");
         b.Post(new() { ["RFPList"] = d.Call + "" }, eventTarget: "RFPList");
-        b.Post(new() { ["IPList"] = ip + "", ["ReportPeriodList"] = "1", ["YearList"] = y.Id + "", ["EditorTextBox"] = "Author " + d.Tag }, "ReportButton");
+        b.Post(new() { ["IPList"] = ip + "", ["ReportPeriodList"] = "1", ["YearList"] = y.Id + "", ["EditorTextBox"] = editor ?? "Author " + d.Tag }, "ReportButton");
         return y;
     }
 
@@ -163,6 +163,9 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         var y = Create(b, d.OtherIp);
         Assert.Contains("Report Created", b.Html);
         Assert.Equal(Convert.ToInt32(SiteFixture.Scalar("select count(*) from beneficiary")), Count("ip_direct_beneficiary", y.Id, d.OtherIp));
+        var z = Create(b, d.OtherIp, editor: new string('E', 300));
+        Assert.Contains("the report could not be created", b.Html);
+        Assert.Equal(0, Count("ip_report", z.Id, d.OtherIp));
     }
 
     [Fact]
@@ -240,6 +243,7 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         for (int i = 0; i < 3; i++) Upload(b, "PhotoUpload", "Photo " + i, "SavePhotoBtn");
         Assert.Matches("<input[^>]*PhotoUpload[^>]*disabled", b.Html);
         Assert.Equal(3, Count("ip_photo", y.Id));
+        Assert.Equal(3, Convert.ToInt32(SiteFixture.Scalar("select count(distinct name) from ip_photo" + Key, d.Ip, y.Id, d.Call)));
         string photo = (string)SiteFixture.Scalar("select name from ip_photo" + Key + " limit 1", d.Ip, y.Id, d.Call);
         Assert.True(File.Exists(Path.Combine(SiteFixture.Root, "site/RendaLix/ip_photos", photo)));
         Assert.Contains("ip_photos/" + photo, b.Html);
@@ -306,7 +310,11 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
     [Fact]
     public void CountryOfficeReturnsThenArchivesAReport()
     {
-        var y = Approved();
+        SiteFixture.Scalar("insert into monitoring_plan (ip_id, rfp_id, activity) values ($1, $2, 'No amount')", d.Ip, d.Call);
+        var y = Submitted();
+        var p = Review(As("po"), SubmittedList, y.Year);
+        Assert.DoesNotContain("Database error", p.Html);
+        p.Post(new(), "ApproveButton");
         var b = Browser.LoggedIn();
         b.Get(ApprovedList);
         Command(b, "pdf", y.Year);
@@ -314,6 +322,9 @@ public class ReportWorkflowTests(ReportData d) : IClassFixture<ReportData>
         Review(b, ApprovedList, y.Year);
         Assert.Equal(y.Year + "", Label(b, "YearLabel"));
         Assert.Equal("Q1", Label(b, "ReportPeriodLabel"));
+        Assert.DoesNotContain("Database error", b.Html);
+        for (int i = 0; i < 2; i++) Upload(b, "PhotoUpload", "Photo " + i, "SavePhotoBtn");
+        Assert.Equal(2, Convert.ToInt32(SiteFixture.Scalar("select count(distinct name) from ip_photo" + Key, d.Ip, y.Id, d.Call)));
         b.Post(new() { ["ProjectCommentTextBox"] = "Recheck " + d.Tag }, "ReturnButton");
         Assert.Equal("0100", State(y.Id));
         Assert.Contains(SiteFixture.Mails(d.Mail("po")), m => m.Contains("Recheck " + d.Tag));

@@ -138,6 +138,8 @@ public class TormeVioPagesTests
         foreach (var (ip, male, female) in new[] { (c.Ips[0], 3, 4), (c.Ips[1], 5, 6) })
             SiteFixture.Scalar("insert into ip_direct_beneficiary (ip_id, report_period_id, year_id, rfp_id, beneficiary_id, male, female) values ($1, 1, $2, $3, 1, $4, $5)",
                 ip, c.Year, c.Id, male, female);
+        SiteFixture.Scalar("insert into ip_direct_beneficiary (ip_id, report_period_id, year_id, rfp_id, beneficiary_id, female) values ($1, 2, $2, $3, 1, 1)", c.Ips[0], c.Year, c.Id);
+        Ins("insert into rfp (rfp_name, budget) values ($1, 10) returning rfp_id", c.Name);
         Results(c, c.Ips[0], 1, 1, 2);
         Results(c, c.Ips[1], 1, 3, 1);
 
@@ -151,6 +153,7 @@ public class TormeVioPagesTests
         Assert.Contains(c.Name, pie);
         Assert.Contains("Total Expenditure: 650.00", pie);
         Assert.Contains("Balance of Funds: 350.00", pie);
+        Assert.Contains("Balance of Funds: 10.00", pie);
         foreach (var (row, column) in new[] { ("Saved", "saved"), ("Submitted", "submitted"), ("Approved", "approved"), ("Archived", "archived") })
             Assert.Matches(row + @"</td>\s*<td>" + SiteFixture.Scalar($"select count(*) from ip_report where {column} = 1") + "</td>", b.Html);
         string status = Section(b.Html, "Project implementation status", "<h3>Beneficiaries");
@@ -159,7 +162,7 @@ public class TormeVioPagesTests
         Assert.Contains($"Delayed {c.Abbr[0]}: 2<", status);
         Assert.Contains($"Completed {c.Abbr[1]}: 1<", status);
         string people = b.Html[b.Html.IndexOf("<h3>Beneficiaries")..];
-        Assert.Matches(Regex.Escape(c.Name) + @"(?:(?!</table>).)*Children</td>\s*<td>8</td>\s*<td>10</td>(?:(?!</table>).)*Indirect Beneficiaries</td>\s*<td colspan=""2"">16</td>",
+        Assert.Matches(Regex.Escape(c.Name) + @"(?:(?!</table>).)*Children</td>\s*<td>8</td>\s*<td>11</td>(?:(?!</table>).)*Indirect Beneficiaries</td>\s*<td colspan=""2"">16</td>",
             people.Replace("\n", ""));
 
         b.Post(new() { [b.Name("AgreementsButton") + ".x"] = "1", [b.Name("AgreementsButton") + ".y"] = "1" });

@@ -107,7 +107,7 @@ namespace RendaLix.Account
                 }
                 catch (Exception ex)
                 {
-                    Error.Text = "MSG NOT SENT " + ex.Message + " " + ex.StackTrace;
+                    Error.Text = "MSG NOT SENT";
                     Error.Visible = true;
                 }
             }

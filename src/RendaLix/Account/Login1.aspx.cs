@@ -143,7 +143,7 @@ namespace RendaLix.Account
 
                 // Redirect back to the originating URL - to home screen if one doesn't exist.
                  // if it is not enters here
-                if (String.IsNullOrEmpty(Request["ReturnUrl"]))
+                if (String.IsNullOrEmpty(Request["ReturnUrl"]) || !Request["ReturnUrl"].StartsWith("/") || Request["ReturnUrl"].StartsWith("//") || Request["ReturnUrl"].StartsWith("/\\"))
                 {
                     //redirect to the home page
                     Response.Redirect("~/Home.aspx");

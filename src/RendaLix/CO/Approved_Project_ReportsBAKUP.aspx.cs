@@ -110,9 +110,9 @@ namespace RendaLix.CO
 
 
             decimal approved_budget = 0;
-            foreach (decimal item in dbQuery)
+            foreach (decimal? item in dbQuery)
             {
-                approved_budget = approved_budget + item;
+                approved_budget = approved_budget + item.GetValueOrDefault();
             }
 
             ApprovedBudgetTextBox.Text = approved_budget.ToString("N2");
@@ -600,7 +600,7 @@ namespace RendaLix.CO
                         {
                             //change name to today
                             string filename = System.IO.Path.GetFileName(PhotoUpload.FileName);
-                            filename = DateTime.Now.Day.ToString() + "_" + DateTime.Now.Hour.ToString() + "_"+ DateTime.Now.Minute.ToString() + "_" + DateTime.Now.Second.ToString();
+                            filename = DateTime.Now.Day.ToString() + "_" + DateTime.Now.Hour.ToString() + "_"+ DateTime.Now.Minute.ToString() + "_" + DateTime.Now.Second.ToString() + "_" + Guid.NewGuid().ToString("N");
                             //create path
                             string thePath = "~/RendaLix/ip_photos/";
                             //the upload is restricted to JPEG, so it is stored with a JPEG extension

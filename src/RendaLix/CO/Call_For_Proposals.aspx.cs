@@ -128,9 +128,11 @@ namespace RendaLix.CO
             {
                 // ip_id is parsed as long here but as int in RowUpdating.
                 var ProjID = long.Parse(grid.DataKeys[e.RowIndex].Values[0].ToString());
-                var data = db.implementing_partner.First(p => p.ip_id == ProjID);
+                var RfpID = int.Parse(grid.DataKeys[e.RowIndex].Values[1].ToString());
+                // Only this call's assignment goes; the partner stays under its other calls.
+                var data = db.implementing_partner_metadata.First(p => p.ip_id == ProjID && p.RFP_id == RfpID);
                 //Remove 
-                db.implementing_partner.Remove(data);
+                db.implementing_partner_metadata.Remove(data);
                 db.SaveChanges();
                 // The call id is read from the deleted row's key, which is still in DataKeys until
                 // the rebind.

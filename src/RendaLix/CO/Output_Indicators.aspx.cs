@@ -42,7 +42,7 @@ namespace RendaLix.CO
                         Button button = control as Button;
                         // Only buttons whose CommandName is exactly "Delete" are matched.
                         if (button != null && button.CommandName == "Delete")
-                            button.OnClientClick = "if (!confirm('Are you sure you want to delete this record?')) return;";
+                            button.OnClientClick = "if (!confirm('Are you sure you want to delete this record?')) return false;";
                     }
                 }
             }
@@ -86,6 +86,7 @@ namespace RendaLix.CO
                     db.activity_indicator_connector.Remove(rel);
                 }
                 db.indicators.Remove(delIndicator);
+                db.SaveChanges();
             }
             catch (Exception ex)
             {
@@ -94,9 +95,7 @@ namespace RendaLix.CO
             }
             finally
             {
-                // Also runs after a failed lookup, saving whatever removals were queued, before
-                // the rethrown exception leaves.
-                db.SaveChanges();
+                // The grids are rebound after a delete or a failed lookup; a failure saves nothing.
                 GridView1.DataBind();
                 GridView2.DataBind();
             }

@@ -53,7 +53,7 @@ namespace RendaLix.CO
             }
             catch (Exception e1)
             {
-                error.Text = "Database Error: " + e1.Message + "<br /> " + e1.StackTrace;
+                error.Text = "Database Error: the year could not be saved";
                 error.Visible = true;
             }
         }

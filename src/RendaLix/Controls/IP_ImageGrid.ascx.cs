@@ -34,6 +34,7 @@ namespace RendaLix.Controls
         /// </summary>
         protected void Page_PreRender(object sender, EventArgs e)
         {
+            UpdatePath();
             BindData();
         }
         #endregion

@@ -105,7 +105,7 @@ namespace RendaLix.Programme
 
             foreach (var num in total)
             {
-                approvedBudget += num.Value;
+                approvedBudget += num.GetValueOrDefault();
             }
 
             ApprovedBudgetTextBox.Text = approvedBudget.ToString("N2");
@@ -563,10 +563,10 @@ namespace RendaLix.Programme
                         {
                             string filename = Path.GetFileName(PhotoUpload.FileName);
                             filename = (DateTime.Now.Day).ToString() + "_" + (DateTime.Now.Hour).ToString() + "_" + (DateTime.Now.Minute).ToString()
-                                + "_" + (DateTime.Now.Second).ToString();
+                                + "_" + (DateTime.Now.Second).ToString() + "_" + Guid.NewGuid().ToString("N");
 
                             string SaveLocation = @"~/RendaLix/ip_photos/";
-                            PhotoUpload.SaveAs(Server.MapPath(Path.Combine(SaveLocation, filename + Path.GetExtension(PhotoUpload.FileName))));
+                            PhotoUpload.SaveAs(Server.MapPath(Path.Combine(SaveLocation, filename + ".jpg")));
 
                             var reportPhoto = new TormeVio.Data_Access.ip_photo()
                             {
@@ -575,7 +575,7 @@ namespace RendaLix.Programme
                                 year_id = yr,
                                 RFP_id = rfp,
                                 caption = CaptionTxBx.Text.Trim(),
-                                name = filename + Path.GetExtension(PhotoUpload.FileName)
+                                name = filename + ".jpg"
                             };
 
                             db.ip_photo.Add(reportPhoto);

@@ -91,7 +91,7 @@ namespace RendaLix.Programme
 
                             // This test runs once per listed area, so a user may get both the PDF
                             // and the refusal text in one postback. Example: with "2,5", a project
-                            // under outcome 5 first sets the error for 2 and then creates the PDF
+                            // in region 5 first sets the error for 2 and then creates the PDF
                             // for 5.
                             if (area_thing)
                             {

@@ -121,7 +121,7 @@ namespace RendaLix.Project
                                 }
                                 catch
                                 {
-                                    Error.Text = "You cannot create this report";
+                                    Error.Text = "Database error : the report could not be created";
                                     Error.Visible = true;
                                     Error.ForeColor = System.Drawing.Color.Red;
                                     return;
@@ -189,13 +189,6 @@ namespace RendaLix.Project
                 {
                     Error.Text = "Database error : the report could not be created";
                     Error.Visible = true;
-                }
-                finally
-                {
-                    // Runs after both success and failure; after a successful save it has nothing
-                    // left to write, but after a failed save the same pending entities are tried
-                    // again and a second exception can escape this handler.
-                    context.SaveChanges();
                 }
                 
             }

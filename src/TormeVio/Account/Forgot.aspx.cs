@@ -72,7 +72,7 @@ namespace TormeVio.Account
                 }
                 catch (Exception err)
                 {
-                    Error.Text = "MSG NOT SENT " + err.Message + " " + err.StackTrace;
+                    Error.Text = "MSG NOT SENT";
                     Error.Visible = true;
                 }
 

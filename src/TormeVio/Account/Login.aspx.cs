@@ -125,7 +125,7 @@ namespace TormeVio.Account
                 }
 
 
-                if (string.IsNullOrEmpty(Request["ReturnUrl"]))
+                if (string.IsNullOrEmpty(Request["ReturnUrl"]) || !Request["ReturnUrl"].StartsWith("/") || Request["ReturnUrl"].StartsWith("//") || Request["ReturnUrl"].StartsWith("/\\"))
                     Response.Redirect("~/Default.aspx");
                 else
                     Response.Redirect(Request.QueryString["ReturnUrl"].Trim(), true);

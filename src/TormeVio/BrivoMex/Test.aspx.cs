@@ -49,6 +49,7 @@ namespace TormeVio.BrivoMex
             }
             catch (Exception ex)
             {
+                if (connection != null) connection.Close();
                 // Callers receive a plain Exception carrying only the original message.
                 throw new Exception(ex.Message);
             }

@@ -79,6 +79,7 @@ namespace TormeVio.BrivoMex
               }
               catch (Exception exc)
               {
+                  if (con != null) con.Close();
                   throw new Exception(exc.Message);
               }
         }
@@ -428,6 +429,7 @@ namespace TormeVio.BrivoMex
                 }
 
                 db.monitoring_plan.Remove(delPlan);
+                db.SaveChanges();
             }
             catch (Exception exc)
             {
@@ -435,7 +437,6 @@ namespace TormeVio.BrivoMex
             }
             finally
             {
-                db.SaveChanges();
                 this.BindGrid();
                 this.BindIpGrid();
             }

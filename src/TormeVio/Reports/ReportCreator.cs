@@ -101,10 +101,9 @@ namespace TormeVio.Reports
                 // sends Content-Length 48213.
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                // The name is not quoted or encoded, so spaces and punctuation in the partner
-                // abbreviation pass straight into the header. Example: "attachment;
-                // filename=Narrative Report for B.pdf".
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                // The name is quoted, so spaces and punctuation in the partner abbreviation stay
+                // in it. Example: "attachment; filename="Narrative Report for B.pdf"".
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 // Flush sends the buffered file; the caller then ends the response.
                 Response.Flush();
@@ -157,7 +156,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -225,7 +224,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -281,7 +280,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -336,7 +335,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -386,7 +385,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -443,7 +442,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -492,7 +491,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -547,7 +546,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -594,7 +593,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -647,7 +646,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -694,7 +693,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -753,7 +752,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }
@@ -806,7 +805,7 @@ namespace TormeVio.Reports
                 Response.ClearHeaders();
                 Response.AppendHeader("Content-Length", fileBytes.Length.ToString());
                 Response.ContentType = mimeType;
-                Response.AddHeader("content-disposition", "attachment; filename=" + fileName + "." + fileNameExtension);
+                Response.AddHeader("content-disposition", "attachment; filename=\"" + fileName + "." + fileNameExtension + "\"");
                 Response.BinaryWrite(fileBytes);
                 Response.Flush();
             }

@@ -105,9 +105,11 @@ namespace RendaLix.CO.Edit
             try
             {
                 var ProjID = long.Parse(grid.DataKeys[e.RowIndex].Values[0].ToString());
-                var data = db.implementing_partner.First(p => p.ip_id == ProjID);
+                var RfpID = int.Parse(grid.DataKeys[e.RowIndex].Values[1].ToString());
+                // Only this call's assignment goes; the partner stays under its other calls.
+                var data = db.implementing_partner_metadata.First(p => p.ip_id == ProjID && p.RFP_id == RfpID);
                 //Remove 
-                db.implementing_partner.Remove(data);
+                db.implementing_partner_metadata.Remove(data);
                 db.SaveChanges();
                 // The deleted row's call id is read before the grid is rebound.
                 BindGrid(grid, grid.DataKeys[e.RowIndex].Values[1].ToString());
@@ -139,9 +141,9 @@ namespace RendaLix.CO.Edit
                     newIp.RFP_id = rfpID;
                     newIp.ip_id = ipID;
 
-                    // The row is only staged here and is written by SaveChanges in the finally
-                    // block.
+                    // The row is written before "Saved" is shown; a failed write goes to the catch.
                     db.implementing_partner_metadata.Add(newIp);
+                    db.SaveChanges();
                     Error.Text = "Saved";
                     Error.Visible = true;
                 }else if (data != null)
@@ -157,9 +159,6 @@ namespace RendaLix.CO.Edit
             }
             finally
             {
-                // SaveChanges runs on every path, including after an exception; if it throws here,
-                // nothing catches it.
-                db.SaveChanges();
                 // The accordion is rebound so that a new assignment shows up straight away.
                 this.Accordion1.DataBind();
             }

@@ -61,11 +61,9 @@ namespace RendaLix.CO.Edit
                     indi2.collection_tools = CollectionToolsTextBox.Text.Trim();
                     indi2.assumptions_and_risks = AssumptionsAndRisksTextBox.Text.Trim();
                     indi2.means_of_verification = MeansOfVerificationTextBox.Text.Trim();
-                    // Add only queues the insert; nothing reaches the database until SaveChanges
-                    // in the finally block.
+                    // The insert is saved before "SAVED" is shown; a failed save goes to the catch.
                     db.indicators.Add(indi2);
-                    // The message is set before the save runs, so "SAVED" shows even when the
-                    // later SaveChanges throws.
+                    db.SaveChanges();
                     error.Text = "SAVED";
                     error.Visible = true;
                     IndicatorIDTextBox.Text = null;
@@ -82,12 +80,6 @@ namespace RendaLix.CO.Edit
             {
                 error.Text = "Database Error: " + HttpUtility.HtmlEncode(ex.Message) + "<br /> " + HttpUtility.HtmlEncode(ex.StackTrace);
                 error.Visible = true;
-            }
-            finally
-            {
-            // Runs on every path, including duplicate and error paths. An exception thrown here is
-            // not caught by the catch above and leaves the page.
-            db.SaveChanges();
             }
 
         }

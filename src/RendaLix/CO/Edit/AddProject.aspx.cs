@@ -42,8 +42,8 @@ namespace RendaLix.CO.Edit
                 db.implementing_partner.Add(ip);
 
                 // SelectedValue of a DropDownList is an empty string, not null, when nothing is
-                // selected, so this branch runs even then and the parse below throws.
-                if (RFPList.SelectedValue != null)
+                // selected; then the project is saved without a call.
+                if (!string.IsNullOrEmpty(RFPList.SelectedValue))
                 {
                     var rfp_meta = new implementing_partner_metadata();
                     rfp_meta.RFP_id = int.Parse(RFPList.SelectedValue.Trim());

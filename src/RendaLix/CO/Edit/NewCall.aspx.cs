@@ -19,7 +19,7 @@ namespace RendaLix.CO.Edit
         }
 
         /// <summary>
-        /// Adds a call for proposals. The save and grid refresh happen in the finally block.
+        /// Adds a call for proposals. The grid is refreshed in the finally block.
         /// </summary>
         protected void SaveBtn_Click(object sender, EventArgs e)
         {
@@ -33,8 +33,9 @@ namespace RendaLix.CO.Edit
                 // it.
                 RFP.budget = decimal.Parse(BudgetTxBx.Text.Trim());
                 db.RFPs.Add(RFP);
+                db.SaveChanges();
 
-                // Set before the save, so "Saved" shows even if the insert later fails.
+                // Set after the save, so "Saved" shows only when the insert succeeded.
                 error.Text = "Saved";
                 error.Visible = true;
                 CallGridView.DataBind();
@@ -46,10 +47,7 @@ namespace RendaLix.CO.Edit
             }
             finally
             {
-                // Runs after every path; a failure here escapes the handler uncaught.
-                db.SaveChanges();
-                // Rebinds after the save so the grid includes the new row; the rebind in the try
-                // ran before the insert.
+                // Rebinds on every path, after a save or a failure.
                 CallGridView.DataBind();
             }
             

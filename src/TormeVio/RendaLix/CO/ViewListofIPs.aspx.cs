@@ -15,6 +15,8 @@ namespace TormeVio.RendaLix.CO
         }
         protected void IPMetadataGridView_RowCommand(object sender, GridViewCommandEventArgs e)
         {
+            // Only the download links carry a record id; other commands (the Upload link) stop here.
+            if (!e.CommandName.StartsWith("download_")) return;
             //First We first get the selected Index of the row
 
             //New paging Index
@@ -23,11 +25,11 @@ namespace TormeVio.RendaLix.CO
 
             int currentRowIndex = Convert.ToInt32(e.CommandArgument);
 
+            // The argument is the record id itself, so it is the same on every page of the grid.
             var itemstobefetched = 0;
             if (_pageIndex > 0)
             {
                 itemstobefetched = _pageIndex * _pageSize;
-                currentRowIndex = currentRowIndex - itemstobefetched;
             }//END if(_pageIndex>0)
 
             //Folder path to Open the File
