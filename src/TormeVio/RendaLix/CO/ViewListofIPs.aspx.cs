@@ -19,18 +19,8 @@ namespace TormeVio.RendaLix.CO
             if (!e.CommandName.StartsWith("download_")) return;
             //First We first get the selected Index of the row
 
-            //New paging Index
-            int _pageSize = IPMetadataGridView.PageSize;
-            int _pageIndex = IPMetadataGridView.PageIndex;
-
-            int currentRowIndex = Convert.ToInt32(e.CommandArgument);
-
             // The argument is the record id itself, so it is the same on every page of the grid.
-            var itemstobefetched = 0;
-            if (_pageIndex > 0)
-            {
-                itemstobefetched = _pageIndex * _pageSize;
-            }//END if(_pageIndex>0)
+            int currentRowIndex = Convert.ToInt32(e.CommandArgument);
 
             //Folder path to Open the File
             string folderPath = "~/Document_Upload/";
