@@ -226,31 +226,31 @@ namespace TormeVio
                 if (implementingPartners.ToList().Count > 0)
                 {
                     // Labels and bar values both come from the one ordered partner list.
-                    var IP_id = implementingPartners.Select(ip => ip.ip_id).ToArray();
-                    decimal[] ipDelayed = new decimal[IP_id.Count()];
-                    decimal[] ipOngoing = new decimal[IP_id.Count()];
-                    decimal[] ipCompleted = new decimal[IP_id.Count()];
+                    var ipIds = implementingPartners.Select(ip => ip.ip_id).ToArray();
+                    decimal[] ipDelayed = new decimal[ipIds.Count()];
+                    decimal[] ipOngoing = new decimal[ipIds.Count()];
+                    decimal[] ipCompleted = new decimal[ipIds.Count()];
                     foreach (var ip in implementingPartners)
                     {
                         implementingPartnerNames=implementingPartnerNames+","+ip.abbreviation;
                     }
 
-                    for (int i = 0; i < IP_id.Count(); i++)
+                    for (int i = 0; i < ipIds.Count(); i++)
                     {
-                        var tmp = IP_id[i];
+                        var ipId = ipIds[i];
                         // Status 1 is counted as Delayed, 2 as OnGoing and 3 as Completed. These
                         // numbers must stay aligned with the series names below and with the
                         // status table.
                         ipDelayed[i] = (decimal)(from data in db.indicator_result
-                                           where data.ip_id==tmp && data.status_id==1 && data.RFP_id==call.RFP_id
+                                           where data.ip_id==ipId && data.status_id==1 && data.RFP_id==call.RFP_id
                                            select data).Count();
 
                         ipOngoing[i] = (decimal)(from data in db.indicator_result
-                                          where data.ip_id == tmp && data.status_id == 2 && data.RFP_id == call.RFP_id
+                                          where data.ip_id == ipId && data.status_id == 2 && data.RFP_id == call.RFP_id
                                           select data).Count();
 
                         ipCompleted[i] = (decimal)(from data in db.indicator_result
-                                                where data.ip_id == tmp && data.status_id == 3 
+                                                where data.ip_id == ipId && data.status_id == 3 
                                                 && data.RFP_id == call.RFP_id
                                                 select data).Count();
                     }
@@ -290,11 +290,11 @@ namespace TormeVio
                 //Set table headers
                 TableHeaderRow headerRow = new TableHeaderRow();
                 table.Rows.Add(headerRow);
-                TableHeaderCell tempHeaderRow = new TableHeaderCell();
-                tempHeaderRow.ColumnSpan=(from data in db.RFPs
+                TableHeaderCell tempHeaderCell = new TableHeaderCell();
+                tempHeaderCell.ColumnSpan=(from data in db.RFPs
                                          select data).Count();
-                tempHeaderRow.Text = call.RFP_name;
-                headerRow.Cells.Add(tempHeaderRow);
+                tempHeaderCell.Text = call.RFP_name;
+                headerRow.Cells.Add(tempHeaderCell);
                 foreach(var implementingPartner in implementingPartners)
                 {
                     var indicators = (from data in db.indicator_result
