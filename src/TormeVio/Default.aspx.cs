@@ -223,7 +223,7 @@ namespace TormeVio
                                            where data.RFP_id ==call.RFP_id
                                            select data.ip_report.implementing_partner).Distinct().OrderBy(ip => ip.ip_id).ToList();
                 // A call with no indicator results still gets an empty cell but no chart.
-                if (implementingPartners.ToList().Count > 0)
+                if (implementingPartners.Count > 0)
                 {
                     // Labels and bar values both come from the one ordered partner list.
                     var ipIds = implementingPartners.Select(ip => ip.ip_id).ToArray();
@@ -241,15 +241,15 @@ namespace TormeVio
                         // Status 1 is counted as Delayed, 2 as OnGoing and 3 as Completed. These
                         // numbers must stay aligned with the series names below and with the
                         // status table.
-                        ipDelayed[i] = (decimal)(from data in db.indicator_result
+                        ipDelayed[i] = (from data in db.indicator_result
                                            where data.ip_id==ipId && data.status_id==1 && data.RFP_id==call.RFP_id
                                            select data).Count();
 
-                        ipOngoing[i] = (decimal)(from data in db.indicator_result
+                        ipOngoing[i] = (from data in db.indicator_result
                                           where data.ip_id == ipId && data.status_id == 2 && data.RFP_id == call.RFP_id
                                           select data).Count();
 
-                        ipCompleted[i] = (decimal)(from data in db.indicator_result
+                        ipCompleted[i] = (from data in db.indicator_result
                                                 where data.ip_id == ipId && data.status_id == 3 
                                                 && data.RFP_id == call.RFP_id
                                                 select data).Count();
@@ -309,7 +309,6 @@ namespace TormeVio
                     int completed = (from data in indicators
                                      where data.status_id == 3
                                      select data).Count();
-                    int[] ips = { delayed, ongoing, completed };
                     TableRow tempDataRow = new TableRow();
                     table.Rows.Add(tempDataRow);
                     TableCell ipCell = new TableCell();
@@ -322,7 +321,7 @@ namespace TormeVio
                     if ((delayed > ongoing) && (delayed > completed))
                     {
                         ipStatusDataCell.Text="Delayed";
-                        ipStatusDataCell.BackColor = System.Drawing.Color.Red; ;
+                        ipStatusDataCell.BackColor = System.Drawing.Color.Red;
                         
                     }
                     else if ((ongoing > delayed && ongoing > completed) || (delayed == ongoing) && (ongoing == completed))
