@@ -74,21 +74,21 @@ namespace TormeVio.Account
                 }
                 else if (user == null)
                 {
-                    var user2 = new TormeVio.Data_Access.user();
+                    var newUser = new TormeVio.Data_Access.user();
 
-                    user2.first_name = firstName;
-                    user2.last_name = lastName;
-                    user2.email = Email;
+                    newUser.first_name = firstName;
+                    newUser.last_name = lastName;
+                    newUser.email = Email;
                     if (project != string.Empty)
-                        user2.ip_id = int.Parse(project);
+                        newUser.ip_id = int.Parse(project);
                     if (region != string.Empty)
-                        user2.region = region;
-                    user2.roles = roles;
-                    user2.password = password;
-                    user2.active = active;
-                    user2.send_email = sendEmailNotification;
+                        newUser.region = region;
+                    newUser.roles = roles;
+                    newUser.password = password;
+                    newUser.active = active;
+                    newUser.send_email = sendEmailNotification;
 
-                    db.users.Add(user2);
+                    db.users.Add(newUser);
                     db.SaveChanges();
 
                     MailMessage enMessage = new MailMessage();
