@@ -78,8 +78,7 @@ namespace TormeVio.Reports
                 // With no rows the name stays empty.
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Narrative Report for " + ipName;
+                    fileName = "Narrative Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -141,8 +140,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Narrative Report for " + ipName;
+                    fileName = "Narrative Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -210,8 +208,7 @@ namespace TormeVio.Reports
                 // last row of the highest outcome_id.
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Results Report for " + ipName;
+                    fileName = "Results Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -266,8 +263,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Results Report for " + ipName;
+                    fileName = "Results Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -320,8 +316,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Monitoring and Evaluation Report for " + ipName;
+                    fileName = "Monitoring and Evaluation Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -370,8 +365,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Monitoring and Evaluation Report for " + ipName;
+                    fileName = "Monitoring and Evaluation Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -427,8 +421,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Success Story Report for " + ipName;
+                    fileName = "Success Story Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -476,8 +469,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Success Story Report for " + ipName;
+                    fileName = "Success Story Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -531,8 +523,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Upcoming Activity Report for " + ipName;
+                    fileName = "Upcoming Activity Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -578,8 +569,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Upcoming Activity Report for " + ipName;
+                    fileName = "Upcoming Activity Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -631,8 +621,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Risk and Mitigation Report for " + ipName;
+                    fileName = "Risk and Mitigation Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -678,8 +667,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "Risk and Mitigation Report for " + ipName;
+                    fileName = "Risk and Mitigation Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -737,8 +725,7 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
-                    fileName = "IP Photos Report for " + ipName;
+                    fileName = "IP Photos Report for " + item.ip_name;
                 }
 
                 string[] streams;
@@ -788,10 +775,9 @@ namespace TormeVio.Reports
 
                 foreach (var item in test_query)
                 {
-                    string ipName = item.ip_name;
                     // With no matching photos the download is named ".pdf" and still contains the
                     // empty report layout.
-                    fileName = "IP Photos Report for " + ipName;
+                    fileName = "IP Photos Report for " + item.ip_name;
                 }
 
                 string[] streams;
