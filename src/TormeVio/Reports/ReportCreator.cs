@@ -36,7 +36,7 @@ namespace TormeVio.Reports
             {
                 // The query is deferred. It runs once in the file-name loop below and again when
                 // Render reads the data source, so each request hits the database twice.
-                var test_query = from data in db.ip_report
+                var query = from data in db.ip_report
                                  where data.RFP_id == call && data.year_id == year
                                  select new
                                  {
@@ -59,7 +59,7 @@ namespace TormeVio.Reports
                 ReportViewer ReportViewer1 = new ReportViewer();
                 // The first argument must equal the dataset name declared inside
                 // NarrativeReport.rdlc. A mismatch fails at Render, not here.
-                ReportDataSource reportDataSource = new ReportDataSource("NarrativeDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("NarrativeDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 // Lets the report load images from URLs or file paths outside the report
                 // definition. It is set the same way for every section.
@@ -76,7 +76,7 @@ namespace TormeVio.Reports
                 // Each pass overwrites fileName, so the download is named after the partner on the
                 // last row returned. Example: rows for A then B give "Narrative Report for B".
                 // With no rows the name stays empty.
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Narrative Report for " + item.ip_name;
                 }
@@ -110,7 +110,7 @@ namespace TormeVio.Reports
             else
             {
                 // Same as the annual branch, plus a filter on report_period_id.
-                var test_query = from data in db.ip_report
+                var query = from data in db.ip_report
                                  where data.RFP_id == call && data.year_id == year && data.report_period_id == reportPeriod
                                  select new
                                  {
@@ -128,7 +128,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("NarrativeDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("NarrativeDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/NarrativeReport.rdlc";
@@ -138,7 +138,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Narrative Report for " + item.ip_name;
                 }
@@ -169,7 +169,7 @@ namespace TormeVio.Reports
                 // The filter uses the RFP, year and period columns on indicator_result itself. The
                 // call, year, partner and period shown in the report are read through the linked
                 // ip_report. Both sets must agree for the report to be consistent.
-                var test_query = (from data in db.indicator_result
+                var query = (from data in db.indicator_result
                                   where data.RFP_id == call && data.year_id == year
                                   select new
                                   {
@@ -194,7 +194,7 @@ namespace TormeVio.Reports
                                   }).OrderBy(item => item.outcome_id);
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("ResultsDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("ResultsDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/ResultsReport.rdlc";
@@ -206,7 +206,7 @@ namespace TormeVio.Reports
 
                 // This loop runs the ordered query, so the file is named after the partner on the
                 // last row of the highest outcome_id.
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Results Report for " + item.ip_name;
                 }
@@ -229,7 +229,7 @@ namespace TormeVio.Reports
             {
 
                 // Same as the annual branch, plus the period filter on indicator_result.
-                var test_query = (from data in db.indicator_result
+                var query = (from data in db.indicator_result
                                   where data.RFP_id == call && data.year_id == year && data.report_period_id == reportPeriod
                                   select new
                                   {
@@ -251,7 +251,7 @@ namespace TormeVio.Reports
                                   }).OrderBy(item => item.outcome_id);
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("ResultsDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("ResultsDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/ResultsReport.rdlc";
@@ -261,7 +261,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Results Report for " + item.ip_name;
                 }
@@ -289,7 +289,7 @@ namespace TormeVio.Reports
             if (reportPeriod == 5)
             {
                 // The query has no ordering, so row order in the PDF follows the database.
-                var test_query = from data in db.monitoring_and_evaluation
+                var query = from data in db.monitoring_and_evaluation
                                  where data.RFP_id == call && data.year_id == year
                                  select new
                                  {
@@ -304,7 +304,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("MandEDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("MandEDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/MandEReport.rdlc";
@@ -314,7 +314,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Monitoring and Evaluation Report for " + item.ip_name;
                 }
@@ -338,7 +338,7 @@ namespace TormeVio.Reports
             {
                 // The three filter terms are listed in a different order than in the other
                 // methods, but they are combined with AND, so the result is the same.
-                var test_query = from data in db.monitoring_and_evaluation
+                var query = from data in db.monitoring_and_evaluation
                                  where data.RFP_id == call && data.report_period_id == reportPeriod && data.year_id == year
                                  select new
                                  {
@@ -353,7 +353,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("MandEDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("MandEDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/MandEReport.rdlc";
@@ -363,7 +363,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Monitoring and Evaluation Report for " + item.ip_name;
                 }
@@ -393,7 +393,7 @@ namespace TormeVio.Reports
             {
                 // The query has no ordering. With period 5, stories from different periods of the
                 // year can appear in any order.
-                var test_query = from data in db.success_story
+                var query = from data in db.success_story
                                  where data.RFP_id == call && data.year_id == year
                                  select new
                                  {
@@ -409,7 +409,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("SuccessStoryDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("SuccessStoryDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/SuccessStoryReport.rdlc";
@@ -419,7 +419,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Success Story Report for " + item.ip_name;
                 }
@@ -441,7 +441,7 @@ namespace TormeVio.Reports
             }
             else
             {
-                var test_query = from data in db.success_story
+                var query = from data in db.success_story
                                  where data.RFP_id == call && data.year_id == year && data.report_period_id == reportPeriod
                                  select new
                                  {
@@ -457,7 +457,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("SuccessStoryDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("SuccessStoryDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/SuccessStoryReport.rdlc";
@@ -467,7 +467,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Success Story Report for " + item.ip_name;
                 }
@@ -497,7 +497,7 @@ namespace TormeVio.Reports
             {
                 // Activities are not sorted by date here. Any date order in the PDF must come from
                 // the report definition.
-                var test_query = from data in db.upcoming_activities
+                var query = from data in db.upcoming_activities
                                  where data.RFP_id == call && data.year_id == year
                                  select new
                                  {
@@ -511,7 +511,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("UpcomingActivityDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("UpcomingActivityDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/UpcomingActivityReport.rdlc";
@@ -521,7 +521,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Upcoming Activity Report for " + item.ip_name;
                 }
@@ -543,7 +543,7 @@ namespace TormeVio.Reports
             }
             else
             {
-                var test_query = from data in db.upcoming_activities
+                var query = from data in db.upcoming_activities
                                  where data.RFP_id == call && data.year_id == year && data.report_period_id == reportPeriod
                                  select new
                                  {
@@ -557,7 +557,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("UpcomingActivityDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("UpcomingActivityDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/UpcomingActivityReport.rdlc";
@@ -567,7 +567,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Upcoming Activity Report for " + item.ip_name;
                 }
@@ -595,7 +595,7 @@ namespace TormeVio.Reports
             //FOR ANNUAL REPORTS ONLY
             if (reportPeriod == 5)
             {
-                var test_query = from data in db.risk_and_mitigation
+                var query = from data in db.risk_and_mitigation
                                  where data.RFP_id == call && data.year_id == year
                                  select new
                                  {
@@ -609,7 +609,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("RiskAndMitigationDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("RiskAndMitigationDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/RiskAndMitigationReport.rdlc";
@@ -619,7 +619,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Risk and Mitigation Report for " + item.ip_name;
                 }
@@ -641,7 +641,7 @@ namespace TormeVio.Reports
             }
             else
             {
-                var test_query = from data in db.risk_and_mitigation
+                var query = from data in db.risk_and_mitigation
                                  where data.RFP_id == call && data.report_period_id == reportPeriod && data.year_id == year
                                  select new
                                  {
@@ -655,7 +655,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("RiskAndMitigationDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("RiskAndMitigationDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/RiskAndMitigationReport.rdlc";
@@ -665,7 +665,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "Risk and Mitigation Report for " + item.ip_name;
                 }
@@ -697,7 +697,7 @@ namespace TormeVio.Reports
                 // every file named in ip_photo.name.
                 string path = Server.MapPath("~/RendaLix/ip_photos/");
 
-                var test_query = from data in db.ip_photo
+                var query = from data in db.ip_photo
                                  where data.year_id == year && data.RFP_id == call
                                  select new
                                  {
@@ -713,7 +713,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("IpPhotoDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("IpPhotoDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/IpPhotoReport.rdlc";
@@ -723,7 +723,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     fileName = "IP Photos Report for " + item.ip_name;
                 }
@@ -749,7 +749,7 @@ namespace TormeVio.Reports
                 string path = Server.MapPath("~/RendaLix/ip_photos/");
 
                 // Same as the annual branch, plus the period filter on ip_photo.
-                var test_query = from data in db.ip_photo
+                var query = from data in db.ip_photo
                                  where data.report_period_id == reportPeriod && data.year_id == year && data.RFP_id == call
                                  select new
                                  {
@@ -763,7 +763,7 @@ namespace TormeVio.Reports
                                  };
 
                 ReportViewer ReportViewer1 = new ReportViewer();
-                ReportDataSource reportDataSource = new ReportDataSource("IpPhotoDataSet", test_query);
+                ReportDataSource reportDataSource = new ReportDataSource("IpPhotoDataSet", query);
                 ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.EnableExternalImages = true;
                 ReportViewer1.LocalReport.ReportPath = "Reports/IpPhotoReport.rdlc";
@@ -773,7 +773,7 @@ namespace TormeVio.Reports
                 string fileNameExtension = string.Empty;
                 string fileName = string.Empty;
 
-                foreach (var item in test_query)
+                foreach (var item in query)
                 {
                     // With no matching photos the download is named ".pdf" and still contains the
                     // empty report layout.
