@@ -9,7 +9,6 @@ namespace TormeVio.Data_Access
     /// </summary>
     public class Dravalix_DatabaseEntities : DbContext
     {
-        // 构造函数
         public Dravalix_DatabaseEntities()
             : base("name=Dravalix_DatabaseEntities")
         {
@@ -27,7 +26,6 @@ namespace TormeVio.Data_Access
             throw new UnintentionalCodeFirstException();
         }
     
-        // 所有的 DbSet 属性
         public DbSet<acronym_list> acronym_list { get; set; }
         public DbSet<beneficiary> beneficiaries { get; set; }
         public DbSet<donor_report_match> donor_report_match { get; set; }

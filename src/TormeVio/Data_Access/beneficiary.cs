@@ -14,15 +14,14 @@ namespace TormeVio.Data_Access
             this.ip_direct_beneficiary = new HashSet<ip_direct_beneficiary>();
         }
     
-        public int beneficiary_id { get; set; }        // 受益人 ID
-        public string name { get; set; }               // 受益人名称
+        public int beneficiary_id { get; set; }
+        public string name { get; set; }
         /// <summary>
         /// Nullable, so a missing value is neither active nor inactive; filters must treat null
         /// explicitly.
         /// </summary>
-        public Nullable<bool> active { get; set; }     // 是否激活
+        public Nullable<bool> active { get; set; }
 
-        // 关联属性
-        public virtual ICollection<ip_direct_beneficiary> ip_direct_beneficiary { get; set; } // 实施方的直接受益人
+        public virtual ICollection<ip_direct_beneficiary> ip_direct_beneficiary { get; set; }
     }
 }

@@ -12,9 +12,9 @@ namespace TormeVio.Data_Access
             this.donor_report_match = new HashSet<donor_report_match>();
         }
     
-        public int donor_id { get; set; }    // 捐赠者ID
-        public string name { get; set; }     // 捐赠者名称
+        public int donor_id { get; set; }
+        public string name { get; set; }
 
-        public virtual ICollection<donor_report_match> donor_report_match { get; set; } // 关联的捐赠者报告匹配
+        public virtual ICollection<donor_report_match> donor_report_match { get; set; }
     }
 }

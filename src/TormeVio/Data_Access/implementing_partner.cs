@@ -12,7 +12,7 @@ namespace TormeVio.Data_Access
         public implementing_partner()
         {
             this.acronym_list = new HashSet<acronym_list>();
-            this.users = new HashSet<user>(); // 初始化集合
+            this.users = new HashSet<user>();
             this.monitoring_plan = new HashSet<monitoring_plan>();
             this.implementing_partner_metadata = new HashSet<implementing_partner_metadata>();
             this.ip_report = new HashSet<ip_report>();
