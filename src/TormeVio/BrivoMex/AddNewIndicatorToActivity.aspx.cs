@@ -67,7 +67,7 @@ namespace TormeVio.BrivoMex
             
             // Only output indicators (type 1) of the chosen output are offered. Process indicators
             // are type 2 and are entered through the text box.
-            var data_2 = (from data in db.indicators
+            var indicators = (from data in db.indicators
                           where data.output_id == outputID && data.indicator_type_id == 1
                           select new
                           {
@@ -76,24 +76,24 @@ namespace TormeVio.BrivoMex
                           });
 
 
-            IndicatorList.DataSource = data_2.ToList();
+            IndicatorList.DataSource = indicators.ToList();
             IndicatorList.DataBind();
             IndicatorLabel.Text = string.Empty;
 
             ProcessIndicatorTextBox.Enabled = true;
 
-            var data_3 = (from data in db.programme_output
+            var output = (from data in db.programme_output
                           where data.output_id == outputID
                           select new
                           {
                               name = data.name
                           }).FirstOrDefault();
 
-            if (data_3 == null)
+            if (output == null)
             {
                 OutputLabel.Text = "N/A";
             }
-            else { OutputLabel.Text = data_3.name; }
+            else { OutputLabel.Text = output.name; }
            
         }
 
@@ -107,7 +107,7 @@ namespace TormeVio.BrivoMex
                 outcomeID=int.Parse(OutcomeList.SelectedValue.Trim());
             
 
-                var data_1 = db.programme_output.Where(data => data.outcome_id == outcomeID).Select(data => new
+                var outputs = db.programme_output.Where(data => data.outcome_id == outcomeID).Select(data => new
                 {
                     output_id = data.output_id,
                     name = data.name
@@ -115,7 +115,7 @@ namespace TormeVio.BrivoMex
                 // Clearing the output list and the indicator list keeps the previous outcome's
                 // outputs and indicators from staying selectable.
                 OutputList.Items.Clear();
-                OutputList.DataSource = data_1.ToList();
+                OutputList.DataSource = outputs.ToList();
                 OutputList.DataBind();
                 OutputLabel.Text = string.Empty;
 
@@ -126,20 +126,20 @@ namespace TormeVio.BrivoMex
                 IndicatorLabel.Text = string.Empty;
                 ProcessIndicatorTextBox.Enabled = true;
 
-                var data_2 = (from data in db.programme_outcome
+                var outcome = (from data in db.programme_outcome
                               where data.outcome_id == outcomeID
                               select new
                               {
                                   name = data.name
                               }).FirstOrDefault();
 
-                if (data_2 == null)
+                if (outcome == null)
                 {
                     OutcomeLabel.Text = "N/A";
                 }
                 else
                 {
-                    OutcomeLabel.Text = data_2.name;
+                    OutcomeLabel.Text = outcome.name;
                 }
             }
             else if (OutcomeList.SelectedValue.Trim()=="N/A")
@@ -405,8 +405,8 @@ namespace TormeVio.BrivoMex
                     // the database, so it only sees links already saved. ind.indicator_id is still
                     // 0 for a newly created process indicator, so in that case the check cannot
                     // match an existing row.
-                    var data_4 = db.activity_indicator_connector.Where(data => (data.indicator_id == ind.indicator_id) && (data.monitoring_plan_id == monitoringPlanID));
-                    if (data_4.Count() > 0)
+                    var existingLinks = db.activity_indicator_connector.Where(data => (data.indicator_id == ind.indicator_id) && (data.monitoring_plan_id == monitoringPlanID));
+                    if (existingLinks.Count() > 0)
                     {
                         ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Error", "alert('The Activity already has that indicator, Select another indicator or click on the Return button if you are done!.')", true);
                     }
