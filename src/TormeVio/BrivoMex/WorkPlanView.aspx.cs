@@ -115,11 +115,10 @@ namespace TormeVio.BrivoMex
             {
                 if (row.RowType == DataControlRowType.DataRow)
                 {
-                    var planId = new { planID = 0 };
                     var label = row.FindControl("IDLabel") as Label;
-                    planId = new { planID = int.Parse(label.Text.Trim()) };
+                    var planId = int.Parse(label.Text.Trim());
                     var query = db.monitoring_data_collection_frequency_connector
-                                   .Where(d => d.monitoring_plan_id == planId.planID)
+                                   .Where(d => d.monitoring_plan_id == planId)
                                    .Select(d => new { d.report_period_id });
 
                     if (query != null)
@@ -232,11 +231,10 @@ namespace TormeVio.BrivoMex
             {
                 if (row.RowType == DataControlRowType.DataRow)
                 {
-                    var planId = new { planID = 0 };
                     var label = row.FindControl("IDLabel") as Label;
-                    planId = new { planID = int.Parse(label.Text.Trim()) };
+                    var planId = int.Parse(label.Text.Trim());
                     var query = db.monitoring_data_collection_frequency_connector
-                                   .Where(d => d.monitoring_plan_id == planId.planID)
+                                   .Where(d => d.monitoring_plan_id == planId)
                                    .Select(d => new { d.report_period_id });
 
                     if (query != null)
@@ -280,11 +278,10 @@ namespace TormeVio.BrivoMex
             {
                 if (row.RowType == DataControlRowType.DataRow)
                 {
-                    var planId = new { planID = 0 };
                     var label = row.FindControl("IDLabel") as Label;
-                    planId = new { planID = int.Parse(label.Text.Trim()) };
+                    var planId = int.Parse(label.Text.Trim());
                     var query = db.monitoring_data_collection_frequency_connector
-                                   .Where(d => d.monitoring_plan_id == planId.planID)
+                                   .Where(d => d.monitoring_plan_id == planId)
                                    .Select(d => new { d.report_period_id });
 
                     if (query != null)
@@ -383,15 +380,14 @@ namespace TormeVio.BrivoMex
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data</param>
         protected void DelBtn_Click(object sender, EventArgs e)
         {
-            var planId = new { planId = 0 };
             var btn = (Button)sender;
 
-            planId = new { planId = int.Parse(btn.CommandArgument.Trim()) };
+            var planId = int.Parse(btn.CommandArgument.Trim());
             try
             {
             
                 var delPlan = db.monitoring_plan
-                                .Where(data => data.monitoring_plan_id == planId.planId)
+                                .Where(data => data.monitoring_plan_id == planId)
 
                                 .Single();
 
@@ -476,17 +472,17 @@ namespace TormeVio.BrivoMex
         /// <returns></returns>
         public string indicatorID(string _id)
         {
-            string id;
+            string output_indicator_id;
 
-            var q = new { id = int.Parse(_id) };
+            var id = int.Parse(_id);
 
-            id = (from indId in db.indicators
-                  where indId.indicator_id == q.id
-                  select indId.output_indicator_id).FirstOrDefault();
+            output_indicator_id = (from indicator in db.indicators
+                                   where indicator.indicator_id == id
+                                   select indicator.output_indicator_id).FirstOrDefault();
 
-            if (id != null)
+            if (output_indicator_id != null)
             {
-                return id;
+                return output_indicator_id;
             }
             else
             {
@@ -507,14 +503,11 @@ namespace TormeVio.BrivoMex
             {
                 if (e.Row.RowType == DataControlRowType.DataRow)
                 {
-                    var monitoringPlanId = new { monitoringPlanId = 0 };
-
-                    string monitoringPlan_id = WorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString();
-                    monitoringPlanId = new { monitoringPlanId = int.Parse(monitoringPlan_id) };
+                    var monitoringPlanId = int.Parse(WorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString());
 
                     var queryName =
                         db.monitoring_plan
-                            .Where(data => data.monitoring_plan_id == monitoringPlanId.monitoringPlanId)
+                            .Where(data => data.monitoring_plan_id == monitoringPlanId)
                             .Select(data => data.implementing_partner.abbreviation)
                             .FirstOrDefault();
 
@@ -538,14 +531,11 @@ namespace TormeVio.BrivoMex
             {
                 if (e.Row.RowType == DataControlRowType.DataRow)
                 {
-                    var monitoringPlanId = new { monitoringPlanId = 0 };
-
-                    string monitoringPlan_id = IPWorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString();
-                    monitoringPlanId = new { monitoringPlanId = int.Parse(monitoringPlan_id) };
+                    var monitoringPlanId = int.Parse(IPWorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString());
 
                     var queryName =
                         db.monitoring_plan
-                            .Where(data => data.monitoring_plan_id == monitoringPlanId.monitoringPlanId)
+                            .Where(data => data.monitoring_plan_id == monitoringPlanId)
                             .Select(data => data.implementing_partner.abbreviation)
                             .FirstOrDefault();
 
