@@ -203,9 +203,8 @@ namespace TormeVio.BrivoMex
             {
                 selectedDataCollection = serializer.Deserialize<SelectedDataCollection>(hndSelectedValue.Value);
 
-                foreach (var item in selectedDataCollection.DataCollection)
+                foreach (SelectedData selectedData in selectedDataCollection.DataCollection)
                 {
-                    SelectedData selectedData = item;
                     if (selectedData.SelectedValue.Count() > 0
                         && WorkPlanGridView.Columns.Cast<DataControlField>().Any(col => col.SortExpression == selectedData.ColumnName))
                     {
@@ -214,16 +213,15 @@ namespace TormeVio.BrivoMex
                 }
             }
 
-            var workPlan = new MonitoringPlanDAO();
-            var plan = workPlan.GetMonitoringPlans(sql);
+            var plans = new MonitoringPlanDAO().GetMonitoringPlans(sql);
 
-            if (plan.Count == 0)
+            if (plans.Count == 0)
             {
-                plan.Add(new monitoring_plan_view());
+                plans.Add(new monitoring_plan_view());
             }
 
-            WorkPlanGridView.DataSource = plan;
-            PrintView.DataSource = plan;
+            WorkPlanGridView.DataSource = plans;
+            PrintView.DataSource = plans;
             WorkPlanGridView.DataBind();
             PrintView.DataBind();
 
@@ -331,9 +329,8 @@ namespace TormeVio.BrivoMex
 
                 if (selectedDataCollection.DataCollection != null)
                 {
-                    foreach (var item in selectedDataCollection.DataCollection)
+                    foreach (SelectedData selectedData in selectedDataCollection.DataCollection)
                     {
-                        SelectedData selectedData = item;
                         if (selectedData.ColumnName == WorkPlanGridView.Columns[i].SortExpression)
                         {
                             if (selectedData.SelectedValue.Count() > 0)
@@ -456,8 +453,7 @@ namespace TormeVio.BrivoMex
             Controls.Add(frm);
             frm.RenderControl(htw);
 
-            var style = @"<!--mce:2-->";
-            Response.Write(style);
+            Response.Write(@"<!--mce:2-->");
             Response.Output.Write(sw.ToString());
             Response.Flush();
             Response.End();
