@@ -141,20 +141,20 @@ namespace BrivoMex
         /// </summary>
         private string ArrayToString(IEnumerable<string> strValues)
         {
-            var Array = string.Empty;
+            var sql = string.Empty;
             foreach (string strValue in strValues)
             {
-                Array += "'" + (strValue ?? string.Empty).Replace("'", "''") + "', ";
+                sql += "'" + (strValue ?? string.Empty).Replace("'", "''") + "', ";
             }
 
-            if (Array.Length > 0)
+            if (sql.Length > 0)
             {
                 // Drops the trailing ", " left by the loop before wrapping the list in
                 // parentheses.
-                Array = "(" + Array.Substring(0, Array.Length - 2) + ")";
+                sql = "(" + sql.Substring(0, sql.Length - 2) + ")";
             }
 
-            return Array;
+            return sql;
         }
 
         protected void Refresh_Click(object sender, EventArgs e)
@@ -167,17 +167,15 @@ namespace BrivoMex
             string Query = "SELECT * FROM monitoring_plan_view ";                      
             var javaScriptSerializer = new JavaScriptSerializer();
                         
-            SelectedDataCollection DataCollection = new SelectedDataCollection();
-            // An empty hidden field means no filters, and DataCollection.DataCollection stays
+            SelectedDataCollection selectedDataCollection = new SelectedDataCollection();
+            // An empty hidden field means no filters, and selectedDataCollection.DataCollection stays
             // null, which the header loop checks for.
             if(hndSelectedValue.Value.Trim().Length > 0)
             {
-                DataCollection = javaScriptSerializer.Deserialize<SelectedDataCollection>(hndSelectedValue.Value);
+                selectedDataCollection = javaScriptSerializer.Deserialize<SelectedDataCollection>(hndSelectedValue.Value);
 
-                foreach (var collection in DataCollection.DataCollection)
+                foreach (SelectedData data in selectedDataCollection.DataCollection)
                 {
-                    SelectedData data = collection;
-
                     bool knownColumn = MonitoringGridView.Columns.Cast<DataControlField>().Any(column => column.SortExpression == data.ColumnName);
                     if (knownColumn && data.SelectedValue.Count() > 0)
                     {
@@ -191,8 +189,7 @@ namespace BrivoMex
                 }
             }
 
-            MonitoringPlanDAO monitoringPlan = new MonitoringPlanDAO();
-            IList<monitoring_plan_view> plans = monitoringPlan.GetMonitoringPlans(Query);
+            IList<monitoring_plan_view> plans = new MonitoringPlanDAO().GetMonitoringPlans(Query);
             // An empty result still binds one blank row, so the header row and its filter cells
             // are rendered and HeaderRow is not null in the loop below.
             if (plans.Count == 0)
@@ -254,11 +251,10 @@ namespace BrivoMex
                     tableCell.Attributes.Add("alt", MonitoringGridView.Columns[i].SortExpression);
                 }
 
-                if (DataCollection.DataCollection != null)
+                if (selectedDataCollection.DataCollection != null)
                 {
-                    foreach (var collection in DataCollection.DataCollection)
+                    foreach (SelectedData data in selectedDataCollection.DataCollection)
                     {
-                        SelectedData data = collection;
                         if (data.ColumnName == MonitoringGridView.Columns[i].SortExpression)
                         {
                             if (data.SelectedValue.Count() > 0)
@@ -313,22 +309,22 @@ namespace BrivoMex
                 // Single throws when the plan id from the command argument matches no row or more
                 // than one row.
                 var _delPlan = db.monitoring_plan.Where(data => data.monitoring_plan_id == _planId).Single();
-                var _delInd = db.activity_indicator_connector.Where(data => data.monitoring_plan_id == _delPlan.monitoring_plan_id);
+                var _delInds = db.activity_indicator_connector.Where(data => data.monitoring_plan_id == _delPlan.monitoring_plan_id);
 
-                foreach (var _delInd1 in _delInd)
+                foreach (var _delInd in _delInds)
                 {
-                    var monitDataInd = db.indicator_result.Where(data => data.indicator_id == _delInd1.indicator_id);
+                    var monitDataInd = db.indicator_result.Where(data => data.indicator_id == _delInd.indicator_id);
                     // An indicator is only a candidate for deletion if it has no results recorded.
                     if(monitDataInd == null || monitDataInd.ToList().Count == 0)
                     {
-                        var monitIndPlan = db.activity_indicator_connector.Where(data => data.indicator_id == _delInd1.indicator_id);
+                        var monitIndPlan = db.activity_indicator_connector.Where(data => data.indicator_id == _delInd.indicator_id);
 
                         // It must also be linked to this plan alone; a count of 1 is this plan's
                         // own link.
                         if (monitIndPlan.ToList().Count == 1)
                         {
                             // Only a process indicator (type 2) goes with the plan; an output indicator stays.
-                            var _delIndVal = db.indicators.Where(data => data.indicator_id == _delInd1.indicator_id && data.indicator_type_id == 2).SingleOrDefault();
+                            var _delIndVal = db.indicators.Where(data => data.indicator_id == _delInd.indicator_id && data.indicator_type_id == 2).SingleOrDefault();
                             if (_delIndVal != null) db.indicators.Remove(_delIndVal);
                         }
                     }
@@ -336,10 +332,10 @@ namespace BrivoMex
 
                 // Frequency links are removed before the plan itself, and everything is committed
                 // in one SaveChanges.
-                var _delData = db.monitoring_data_collection_frequency_connector.Where(d => d.monitoring_plan_id == _delPlan.monitoring_plan_id);
-                foreach(var _delData1 in _delData)
+                var _delFrequencies = db.monitoring_data_collection_frequency_connector.Where(d => d.monitoring_plan_id == _delPlan.monitoring_plan_id);
+                foreach(var _delFrequency in _delFrequencies)
                 {
-                    db.monitoring_data_collection_frequency_connector.Remove(_delData1);
+                    db.monitoring_data_collection_frequency_connector.Remove(_delFrequency);
                 }
 
                 db.monitoring_plan.Remove(_delPlan);
@@ -364,11 +360,11 @@ namespace BrivoMex
         public string indicatorID(string _id)
         {
             int id = int.Parse(_id);            
-            var output_id = db.indicators.Where(data => data.indicator_id == id).Select(data => data.output_indicator_id).FirstOrDefault();
+            var output_indicator_id = db.indicators.Where(data => data.indicator_id == id).Select(data => data.output_indicator_id).FirstOrDefault();
 
-            if (output_id != null)
+            if (output_indicator_id != null)
             {
-                return output_id;
+                return output_indicator_id;
             }
             else
             {
