@@ -154,22 +154,22 @@ namespace BrivoMex
         /// </summary>
         protected void IPList_DataBound(object sender, EventArgs e)
         {
-            var check = sender as DropDownList;
+            var list = sender as DropDownList;
 
-            if (check != null)
+            if (list != null)
             {
-                foreach (ListItem item in check.Items)
+                foreach (ListItem item in list.Items)
                 {
                     int ip_id;
                     if (int.TryParse(item.Value.Trim(), out ip_id))
                     {
                         int id = Int32.Parse(item.Value.Trim());
-                        var ip = (from data in db.implementing_partner
-                                  where data.ip_id == id
-                                  select data.name).FirstOrDefault();
+                        var title = (from data in db.implementing_partner
+                                     where data.ip_id == id
+                                     select data.name).FirstOrDefault();
                         
 
-                        item.Attributes["title"] = ip;
+                        item.Attributes["title"] = title;
                     }
                 }
             }
@@ -229,8 +229,7 @@ namespace BrivoMex
 
                     // monitoring_plan_id is read after SaveChanges, so it holds the key the
                     // database just assigned. The indicator page receives it as "activity".
-                    string redirectTo = "AddNewIndicatorToActivity.aspx?activity=" + plan.monitoring_plan_id.ToString();
-                    Response.Redirect(redirectTo, true);
+                    Response.Redirect("AddNewIndicatorToActivity.aspx?activity=" + plan.monitoring_plan_id.ToString(), true);
                 }
             }
             catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
