@@ -27,32 +27,28 @@ namespace TormeVio.BrivoMex.Classes
         [WebMethod]
         public string[] AutoCompleteAjaxRequest(string prefixText, int count)
         {
-            List<string> empResult = new List<string>();
-            DataTable dtbl = new DataTable();
-            dtbl = GetDataFromDataBase(prefixText);
+            List<string> names = new List<string>();
+            DataTable dtbl = GetDataFromDataBase(prefixText);
             if (dtbl.Rows.Count > 0)
             {
                 for (int i = 0; i < dtbl.Rows.Count; i++)
                 {
-                    empResult.Add(dtbl.Rows[i]["name"].ToString());
+                    names.Add(dtbl.Rows[i]["name"].ToString());
                 }
             }
 
-            return empResult.ToArray();
+            return names.ToArray();
         }
 
         private DataTable GetDataFromDataBase(string prefixText)
         {
             // query database and return your data in a DataTable
             var entityContext = new Dravalix_DatabaseEntities();
-            DataTable dtbl = new DataTable();
 
             // Contains matches the text anywhere in the name, not just at the start; only rows
             // with indicator_type_id 2 are suggested.
             var query = entityContext.indicators.Where(data => data.indicator_type_id.Equals(2) && data.name.Contains(prefixText));
-            dtbl = LINQToDataTable(query);
-
-            return dtbl;
+            return LINQToDataTable(query);
         }
 
         /// <summary>
@@ -73,7 +69,7 @@ namespace TormeVio.BrivoMex.Classes
                 // Use reflection to get property names, to create table, Only first time, others   will follow 
                 if (oProps == null)
                 {
-                    oProps = ((Type)rec.GetType()).GetProperties();
+                    oProps = rec.GetType().GetProperties();
                     foreach (PropertyInfo pi in oProps)
                     {
                         Type colType = pi.PropertyType;
