@@ -54,7 +54,6 @@ namespace BrivoMex
                 {
                     JavaScriptSerializer js = new JavaScriptSerializer();
                     // Identify the already selected data to exclude
-                    objSelectedDataCollection = new SelectedDataCollection();
                     objSelectedDataCollection = js.Deserialize<SelectedDataCollection>(strAlreadySelectedValue.Trim());
                     foreach (SelectedData objCol in objSelectedDataCollection.DataCollection)
                     {
