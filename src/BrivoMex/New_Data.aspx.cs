@@ -222,7 +222,7 @@ namespace BrivoMex
                 // page validators pass and IndicatorValue is empty; otherwise nothing is added or
                 // saved. Any connector rows already queued on db are then discarded along with the
                 // context.
-                if (Page.IsValid && (IndicatorValue.Value == string.Empty || IndicatorValue.Value == ""))
+                if (Page.IsValid && IndicatorValue.Value == string.Empty)
                 {
                     db.monitoring_plan.Add(plan);
                     db.SaveChanges();

@@ -497,20 +497,17 @@ namespace TormeVio.BrivoMex
 
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                if (e.Row.RowType == DataControlRowType.DataRow)
-                {
-                    var monitoringPlanId = int.Parse(WorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString());
+                var monitoringPlanId = int.Parse(WorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString());
 
-                    var queryName =
-                        db.monitoring_plan
-                            .Where(data => data.monitoring_plan_id == monitoringPlanId)
-                            .Select(data => data.implementing_partner.abbreviation)
-                            .FirstOrDefault();
+                var queryName =
+                    db.monitoring_plan
+                        .Where(data => data.monitoring_plan_id == monitoringPlanId)
+                        .Select(data => data.implementing_partner.abbreviation)
+                        .FirstOrDefault();
 
-                    var message = "Do you really want to delete this data for \"" + queryName + "\"?";
-                    ((Label)(e.Row.Cells[16].Controls[0].FindControl("MsgLabel"))).Text = message;
+                var message = "Do you really want to delete this data for \"" + queryName + "\"?";
+                ((Label)(e.Row.Cells[16].Controls[0].FindControl("MsgLabel"))).Text = message;
 
-                }
             }
         }
 
@@ -525,20 +522,17 @@ namespace TormeVio.BrivoMex
 
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                if (e.Row.RowType == DataControlRowType.DataRow)
-                {
-                    var monitoringPlanId = int.Parse(IPWorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString());
+                var monitoringPlanId = int.Parse(IPWorkPlanGridView.DataKeys[e.Row.RowIndex].Values["monitoring_plan_id"].ToString());
 
-                    var queryName =
-                        db.monitoring_plan
-                            .Where(data => data.monitoring_plan_id == monitoringPlanId)
-                            .Select(data => data.implementing_partner.abbreviation)
-                            .FirstOrDefault();
+                var queryName =
+                    db.monitoring_plan
+                        .Where(data => data.monitoring_plan_id == monitoringPlanId)
+                        .Select(data => data.implementing_partner.abbreviation)
+                        .FirstOrDefault();
 
-                    var message = "Do you really want to delete this data for \"" + queryName + "\"?";
-                    ((Label)(e.Row.Cells[16].Controls[0].FindControl("MsgLabel"))).Text = message;
+                var message = "Do you really want to delete this data for \"" + queryName + "\"?";
+                ((Label)(e.Row.Cells[16].Controls[0].FindControl("MsgLabel"))).Text = message;
 
-                }
             }
         }
 
