@@ -25,8 +25,7 @@ namespace BrivoMex.Classes
             int charCount = utf8Decode.GetCharCount(todecode_byte, 0, todecode_byte.Length);
             char[] decoded_char = new char[charCount];
             utf8Decode.GetChars(todecode_byte, 0, todecode_byte.Length, decoded_char, 0);
-            string result = new String(decoded_char);
-            return result;
+            return new String(decoded_char);
 
         }
 
@@ -38,9 +37,7 @@ namespace BrivoMex.Classes
 
                 password = System.Text.Encoding.UTF8.GetBytes(pwd);
 
-                string passwordHash = Convert.ToBase64String(password);
-
-                return passwordHash;
+                return Convert.ToBase64String(password);
             }
             catch (Exception err)
             {
