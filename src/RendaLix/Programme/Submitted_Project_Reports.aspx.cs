@@ -59,10 +59,10 @@ namespace RendaLix.Programme
                 if (!User.IsInRole("Administrator"))
                 {
 
-                    var email = (from u in db.users where u.email == User.Identity.Name select u.region).FirstOrDefault();
+                    var regions = (from u in db.users where u.email == User.Identity.Name select u.region).FirstOrDefault();
 
                     // A user with no users row, or with a null region, is refused outright.
-                    if (email == null)
+                    if (regions == null)
                     {
                         Error.Text = "You cannot access this document";
                         Error.Visible = true;
@@ -71,7 +71,7 @@ namespace RendaLix.Programme
                     {
                         // The region column holds comma-separated numeric area ids. An entry that
                         // is not numeric makes Int32.Parse throw.
-                        string[] allowed_areas = email.Split(',');
+                        string[] allowed_areas = regions.Split(',');
                         foreach (string x_area in allowed_areas)
                         {
                             // Skipping blanks lets values like "3,,7" or a trailing "3,7," pass; a
@@ -81,19 +81,19 @@ namespace RendaLix.Programme
                                 continue;
                             }
 
-                            var theArea = new
+                            var area = new
                             {
-                                themArea = Int32.Parse(x_area)
+                                region = Int32.Parse(x_area)
                             };
 
                             // Each listed area is matched against the project's region id, as in the view branch.
-                            bool area_thing = (from p in db.implementing_partner where p.ip_id == project_id && p.region.region_id == theArea.themArea select p.ip_id).Any();
+                            bool inRegion = (from p in db.implementing_partner where p.ip_id == project_id && p.region.region_id == area.region select p.ip_id).Any();
 
                             // This test runs once per listed area, so a user may get both the PDF
                             // and the refusal text in one postback. Example: with "2,5", a project
                             // in region 5 first sets the error for 2 and then creates the PDF
                             // for 5.
-                            if (area_thing)
+                            if (inRegion)
                             {
                                 CreatePDF(project_id, report_period_id, year_id, call_id);
                                
@@ -117,30 +117,30 @@ namespace RendaLix.Programme
                 if (!User.IsInRole("Administrator"))
                 {
 
-                    var email = (from u in db.users where u.email == User.Identity.Name select u.region).FirstOrDefault();
+                    var regions = (from u in db.users where u.email == User.Identity.Name select u.region).FirstOrDefault();
 
                     // Unlike the pdf branch, this branch returns early, but either way nothing
                     // else runs after the refusal.
-                    if (email == null)
+                    if (regions == null)
                     {
                         Error.Text = "You cannot access this report";
                         Error.Visible = true;
                         return;
                     }
 
-                    string[] allowed_areas = email.Split(',');
+                    string[] allowed_areas = regions.Split(',');
                     foreach (string x_area in allowed_areas)
                     {
                         if (x_area != "")
                         {
-                            var region_thing = new
+                            var area = new
                             {
                                 region = Int32.Parse(x_area)
                             };
 
-                            bool area_thing = (from p in db.implementing_partner where p.ip_id == project_id && p.region.region_id == region_thing.region select p.ip_id).Any();
+                            bool inRegion = (from p in db.implementing_partner where p.ip_id == project_id && p.region.region_id == area.region select p.ip_id).Any();
 
-                            if (area_thing)
+                            if (inRegion)
                             {
                                 // The Submitted_Report page reads these four session keys, so
                                 // their names must stay in step with it.
