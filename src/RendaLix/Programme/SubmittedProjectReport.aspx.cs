@@ -793,9 +793,9 @@ namespace RendaLix.Programme
                     {
                         emailClient.Send(message);
                     }
-                    catch (Exception LogOutPageLoadException)
+                    catch (Exception exp)
                     {
-                        ErrorLabel.Text = "MSG NOT SENT " + LogOutPageLoadException.Message + " " + LogOutPageLoadException.StackTrace;
+                        ErrorLabel.Text = "MSG NOT SENT " + exp.Message + " " + exp.StackTrace;
                     }
 
                     Session["Sub_Project"] = null;
@@ -872,9 +872,9 @@ namespace RendaLix.Programme
                     {
                         emailClient.Send(message);
                     }
-                    catch (Exception LogOutPageLoadException)
+                    catch (Exception exp)
                     {
-                        ErrorLabel.Text = "MSG NOT SENT " + LogOutPageLoadException.Message + " " + LogOutPageLoadException.StackTrace;
+                        ErrorLabel.Text = "MSG NOT SENT " + exp.Message + " " + exp.StackTrace;
                     }
 
                     Session["Sub_Project"] = null;
