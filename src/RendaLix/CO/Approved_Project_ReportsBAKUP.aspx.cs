@@ -743,8 +743,8 @@ namespace RendaLix.CO
                 foreach (ListItem li in ddl.Items)
                 {
                     var id = li.Value.Trim();
-                    var TestIP = db.indicators.Where(data => data.output_indicator_id == id).Select(data => data.name).FirstOrDefault();
-                    li.Attributes["title"] = TestIP;
+                    var indicatorName = db.indicators.Where(data => data.output_indicator_id == id).Select(data => data.name).FirstOrDefault();
+                    li.Attributes["title"] = indicatorName;
                 }
 
             }

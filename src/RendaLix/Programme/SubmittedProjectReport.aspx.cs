@@ -692,8 +692,8 @@ namespace RendaLix.Programme
                 foreach (ListItem li in ddl.Items)
                 {
                     string id = li.Value.Trim();
-                    var namer = (from data in db.indicators where data.output_indicator_id == id select data.name).FirstOrDefault();
-                    li.Attributes["title"] = namer;
+                    var indicatorName = (from data in db.indicators where data.output_indicator_id == id select data.name).FirstOrDefault();
+                    li.Attributes["title"] = indicatorName;
                 }
             }
         }
