@@ -583,12 +583,12 @@ namespace RendaLix.Programme
                         }
                         else
                         {
-                            ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "Error", "alert('Make sure that the Photograph is less than 5MB')", true);
+                            ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Error", "alert('Make sure that the Photograph is less than 5MB')", true);
                         }
                     }
                     else
                     {
-                        ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "Error", "alert('Make sure that you are uploading a JPEG image only')", true);
+                        ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Error", "alert('Make sure that you are uploading a JPEG image only')", true);
                     }
 
                 }
@@ -600,7 +600,7 @@ namespace RendaLix.Programme
             }
             else
             {
-                ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "Error", "alert('Select a photograph to upload')", true);
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Error", "alert('Select a photograph to upload')", true);
             }
 
             PhotoGridView.DataBind();
@@ -732,7 +732,7 @@ namespace RendaLix.Programme
                 if (result != null)
                 {
                     String csname3 = "<script language='javascript' type='text/javascript'>alert('That output indicator has already been answered');</script>";
-                    ScriptManager.RegisterClientScriptBlock((System.Web.UI.Page)this, this.GetType(), "alert", csname3, false);
+                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alert", csname3, false);
                     e.Cancel = true;
                 }
             }
@@ -920,12 +920,12 @@ namespace RendaLix.Programme
                     }
                     else
                     {
-                        ScriptManager.RegisterClientScriptBlock((System.Web.UI.Page)this, this.GetType(), "Error", "alert('Cannot Find The File to Delete')", true);
+                        ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Error", "alert('Cannot Find The File to Delete')", true);
                     }
                 }
                 catch (Exception exp)
                 {
-                    ScriptManager.RegisterClientScriptBlock((System.Web.UI.Page)this, this.GetType(), "Error", "alert('Cannot Find The File to Delete')", true);
+                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Error", "alert('Cannot Find The File to Delete')", true);
                 }
 
                 PhotoGridView.DataBind();
