@@ -782,8 +782,8 @@ namespace RendaLix.CO
                 var OutputIndicatorResult = db.indicator_result.Where(data => data.ip_id == proj && data.year_id == yr && data.report_period_id == rprt && data.RFP_id == rfp && data.indicator_id == indicatorId).FirstOrDefault();
                 if (OutputIndicatorResult != null)
                 {
-                    string s = "<script language='javascript' type='text/javascript'>alert('That output indicator has already been answered');</script>";
-                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alert", s, false);
+                    string script = "<script language='javascript' type='text/javascript'>alert('That output indicator has already been answered');</script>";
+                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alert", script, false);
                     e.Cancel = true;
                     return;
                 }

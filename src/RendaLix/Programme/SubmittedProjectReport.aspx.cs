@@ -731,8 +731,8 @@ namespace RendaLix.Programme
 
                 if (result != null)
                 {
-                    String csname3 = "<script language='javascript' type='text/javascript'>alert('That output indicator has already been answered');</script>";
-                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alert", csname3, false);
+                    String script = "<script language='javascript' type='text/javascript'>alert('That output indicator has already been answered');</script>";
+                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alert", script, false);
                     e.Cancel = true;
                 }
             }
