@@ -939,16 +939,16 @@ namespace RendaLix.CO
             GridViewRow grdrow = PhotoGridView.Rows[e.RowIndex];
 
             Label IDLabel = (Label)grdrow.FindControl("ID_Label");
-            int delete = int.Parse(IDLabel.Text.Trim());
+            int photoId = int.Parse(IDLabel.Text.Trim());
 
             Dravalix_DatabaseEntities db = new Dravalix_DatabaseEntities();
 
             try
             {
 
-                var ip_p = db.ip_photo.FirstOrDefault(data => data.photo_id == delete);
+                var photo = db.ip_photo.FirstOrDefault(data => data.photo_id == photoId);
                 string SBaseDir = Server.MapPath("~/RendaLix/ip_photos/");
-                string FilePath = SBaseDir + ip_p.name;
+                string FilePath = SBaseDir + photo.name;
 
                 try
                 {

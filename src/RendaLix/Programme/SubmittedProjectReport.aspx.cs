@@ -899,16 +899,16 @@ namespace RendaLix.Programme
 
         protected void PhotoGridView_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            int delete;
+            int photoId;
             GridViewRow row = PhotoGridView.Rows[e.RowIndex];
             Label id = (Label)row.FindControl("ID_Label");
-            delete = int.Parse(id.Text.Trim());
+            photoId = int.Parse(id.Text.Trim());
 
             var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
 
             try
             {
-                var photo = (from d in db.ip_photo where d.photo_id == delete select d).FirstOrDefault();
+                var photo = (from d in db.ip_photo where d.photo_id == photoId select d).FirstOrDefault();
                 string root = Server.MapPath(@"~/RendaLix/ip_photos/");
                 string physicalpath = root + photo.name;
 
