@@ -149,7 +149,7 @@ namespace RendaLix.CO
         {
             try
             {
-                Accordion MainAccordion = (Accordion)ReportsAccordion.FindControl("nothing");
+                ReportsAccordion.FindControl("nothing");
 
                 var report = (from data in db.ip_report
                               where data.ip_id == aproj && data.year_id == ayr && data.report_period_id == arprt && data.RFP_id == rfp

@@ -138,7 +138,7 @@ namespace RendaLix.Programme
         {
             try
             {
-                var note = ReportsAccordion.FindControl("nothing") as TextBox;
+                ReportsAccordion.FindControl("nothing");
 
                 var ip_report = (from data in db.ip_report where data.ip_id == aproj && data.year_id==ayr && data.report_period_id==arprt && data.RFP_id ==arfp select data).FirstOrDefault();
 
@@ -238,7 +238,7 @@ namespace RendaLix.Programme
             {
                 try
                 {
-                    var note = ReportsAccordion.FindControl("nothing") as TextBox;
+                    ReportsAccordion.FindControl("nothing");
                     var existDonors = from d in db.donor_report_match where d.ip_id == aproj
                                       && d.report_period_id == arprt && d.year_id == ayr && d.RFP_id==acall select d;
 
