@@ -61,12 +61,12 @@ namespace RendaLix.Programme
                 {
                     String project_name = (from p in db.implementing_partner where p.ip_id == proj select p.name).FirstOrDefault();
                     String period = (from r in db.report_period where r.report_period_id == rprt select r.period).FirstOrDefault();
-                    int? yearlabel = (from y in db.years where y.year_id == yr select y.year1).FirstOrDefault();
+                    int? year = (from y in db.years where y.year_id == yr select y.year1).FirstOrDefault();
                     String call = (from r in db.RFPs where r.RFP_id == rfp select r.RFP_name).FirstOrDefault();
 
                     CallLabel.Text = call;
                     ProjectLabel.Text = project_name;
-                    YearLabel.Text = yearlabel.ToString();
+                    YearLabel.Text = year.ToString();
                     ReportPeriodLabel.Text = period;
 
                     ToolkitScriptManager1.CompositeScript.Scripts.Add(new ScriptReference("~/RendaLix/Scripts/CounterScript.js"));
@@ -159,8 +159,7 @@ namespace RendaLix.Programme
 
                     foreach (var num in total)
                     {
-                        decimal key = num.Value;
-                        approvedBudget += key;
+                        approvedBudget += num.Value;
                     }
 
                     ApprovedBudgetTextBox.Text = approvedBudget.ToString("N2");
