@@ -210,7 +210,7 @@ namespace RendaLix.Programme
             try
             {
                 var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
-                var re = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id==yr && pr.report_period_id==rprt && pr.RFP_id==rfp select pr).SingleOrDefault();
+                var ip_report = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id==yr && pr.report_period_id==rprt && pr.RFP_id==rfp select pr).SingleOrDefault();
 
                 if (AuthorTextBox.Text == string.Empty)
                 {
@@ -218,9 +218,9 @@ namespace RendaLix.Programme
                     Label40.ForeColor = Color.Red;
                 }
 
-                if (re != null)
+                if (ip_report != null)
                 {
-                    re.project_editor = AuthorTextBox.Text;
+                    ip_report.project_editor = AuthorTextBox.Text;
                     db.SaveChanges();
                 }
             }
@@ -361,13 +361,13 @@ namespace RendaLix.Programme
             var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
             try
             {
-                int? oldIndirects = (from ca in db.ip_report where ca.ip_id == proj && ca.year_id==yr
+                int? indirectBeneficiaries = (from ca in db.ip_report where ca.ip_id == proj && ca.year_id==yr
                                      && ca.report_period_id==rprt && ca.RFP_id==rfp select ca.beneficiaries).FirstOrDefault();
 
-                var indirectBeneficiaries = (from ca in db.ip_report where ca.ip_id == proj && ca.year_id==yr
+                var ip_report = (from ca in db.ip_report where ca.ip_id == proj && ca.year_id==yr
                                              && ca.report_period_id==rprt && ca.RFP_id==rfp select ca).SingleOrDefault();
 
-                indirectBeneficiaries.beneficiaries = int.Parse(IndirectBeneficiariesTextBox.Text.Trim());
+                ip_report.beneficiaries = int.Parse(IndirectBeneficiariesTextBox.Text.Trim());
                 db.SaveChanges();
             }
 
@@ -429,15 +429,15 @@ namespace RendaLix.Programme
             try
             {
                 var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
-                var re = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr
+                var ip_report = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr
                           && pr.report_period_id == rprt && pr.RFP_id==rfp select pr).SingleOrDefault();
 
-                if (re != null)
+                if (ip_report != null)
                 {
-                    re.recommendations = RecommendationsTextBox.Text;
+                    ip_report.recommendations = RecommendationsTextBox.Text;
                     db.SaveChanges();
                 }
-                else if (re == null)
+                else if (ip_report == null)
                 {
                     Response.Redirect(@"~/RendaLix/Project/Saved_Projects/");
                 }
@@ -454,15 +454,15 @@ namespace RendaLix.Programme
             try
             {
                 var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
-                var le = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr 
+                var ip_report = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr 
                           && pr.report_period_id == rprt && pr.RFP_id==rfp select pr).SingleOrDefault();
 
-                if (le != null)
+                if (ip_report != null)
                 {
-                    le.lessons = LessonsTextBox.Text;
+                    ip_report.lessons = LessonsTextBox.Text;
                     db.SaveChanges();
                 }
-                else if (le == null)
+                else if (ip_report == null)
                 {
                     Response.Redirect(@"~/RendaLix/Project/Saved_Projects/");
                 }
@@ -480,10 +480,10 @@ namespace RendaLix.Programme
             {
                 var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
 
-                var re = (from data in db.success_story where data.ip_id == proj && data.report_period_id == rprt
+                var successStory = (from data in db.success_story where data.ip_id == proj && data.report_period_id == rprt
                           && data.year_id==yr && data.RFP_id==rfp select data).FirstOrDefault() ;
 
-                if (re == null)
+                if (successStory == null)
                 {
                     var newStory = new TormeVio.Data_Access.success_story()
                     {
@@ -501,7 +501,7 @@ namespace RendaLix.Programme
                     db.success_story.Add(newStory);
                     db.SaveChanges();
                 }
-                else if (re != null)
+                else if (successStory != null)
                 {
                     var oldSuccessStory = (from data in db.success_story where data.ip_id == proj && data.report_period_id == rprt
                                            && data.year_id==yr && data.RFP_id==rfp select data).SingleOrDefault();
@@ -611,15 +611,15 @@ namespace RendaLix.Programme
             try
             {
                 var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
-                var ch = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr
+                var ip_report = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr
                           && pr.report_period_id == rprt && pr.RFP_id==rfp select pr).SingleOrDefault();
 
-                if (ch != null)
+                if (ip_report != null)
                 {
-                    ch.challenges = ChallengesTextBox.Text;
+                    ip_report.challenges = ChallengesTextBox.Text;
                     db.SaveChanges();
                 }
-                else if (ch == null)
+                else if (ip_report == null)
                 {
                     Response.Redirect(@"~/RendaLix/Project/Saved_Projects/");
                 }
@@ -635,13 +635,13 @@ namespace RendaLix.Programme
         {
             try
             {
-                var ccb = db.ip_report.SingleOrDefault(data => data.ip_id == proj && data.year_id == yr && data.report_period_id == rprt && data.RFP_id==rfp);
+                var ip_report = db.ip_report.SingleOrDefault(data => data.ip_id == proj && data.year_id == yr && data.report_period_id == rprt && data.RFP_id==rfp);
 
-                if (ccb != null)
+                if (ip_report != null)
                 {
-                    ccb.gender_mainstreaming = GenderMainstreamingTextBox.Text.Trim();
+                    ip_report.gender_mainstreaming = GenderMainstreamingTextBox.Text.Trim();
                 }
-                else if (ccb == null)
+                else if (ip_report == null)
                 {
                     Response.Redirect(@"~/RendaLix/Project/Saved_Projects/");
                 }
@@ -945,21 +945,21 @@ namespace RendaLix.Programme
         {
             try
             {
-                var cfsq = db.ip_report.SingleOrDefault(data => data.ip_id == proj && data.year_id == yr && data.report_period_id == rprt && data.RFP_id==rfp
+                var ip_report = db.ip_report.SingleOrDefault(data => data.ip_id == proj && data.year_id == yr && data.report_period_id == rprt && data.RFP_id==rfp
                     );
-                if (cfsq != null)
+                if (ip_report != null)
                 {
                     decimal approvedBudget = decimal.Parse(ApprovedBudgetTextBox.Text.Trim());
                     decimal totalExpenditure = decimal.Parse(TotalTextBox.Text.Trim());
                     decimal balance = approvedBudget - totalExpenditure;
                     decimal delivery = Math.Round((totalExpenditure / approvedBudget) * 100, 2, MidpointRounding.AwayFromZero);
 
-                    cfsq.approved_budget_cfs = approvedBudget;
-                    cfsq.total_cfs = totalExpenditure;
-                    cfsq.balance_cfs = balance;
-                    cfsq.delivery_cfs = delivery;
+                    ip_report.approved_budget_cfs = approvedBudget;
+                    ip_report.total_cfs = totalExpenditure;
+                    ip_report.balance_cfs = balance;
+                    ip_report.delivery_cfs = delivery;
                 }
-                else if (cfsq == null)
+                else if (ip_report == null)
                 {
                     Response.Redirect(@"~/RendaLix/Project/Saved_Projects/");
                 }
@@ -982,15 +982,15 @@ namespace RendaLix.Programme
             try
             {
                 var db = new TormeVio.Data_Access.Dravalix_DatabaseEntities();
-                var part = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr && pr.report_period_id == rprt && pr.RFP_id ==rfp
+                var ip_report = (from pr in db.ip_report where pr.ip_id == proj && pr.year_id == yr && pr.report_period_id == rprt && pr.RFP_id ==rfp
                             select pr).SingleOrDefault();
 
-                if (part != null)
+                if (ip_report != null)
                 {
-                    part.partnerships = PartnershipsTextBox.Text.Trim();
+                    ip_report.partnerships = PartnershipsTextBox.Text.Trim();
                     db.SaveChanges();
                 }
-                else if (part == null)
+                else if (ip_report == null)
                 {
                     Response.Redirect(@"~/RendaLix/Project/Saved_Projects/");
                 }
