@@ -817,20 +817,20 @@ namespace RendaLix.CO
 
                         //select email id of that programme officer in that region
                         //get the region
-                        var aApprover = (from data in db.users
+                        var approvers = (from data in db.users
                                          where data.active == true && data.send_email == true && data.region != null
                                          select new { region = data.region, email = data.email }).AsEnumerable().Select(x => new Tuple<string, string>(x.region, x.email)).ToList();
 
                         var theRegionId = db.implementing_partner.Where(data => data.ip_id == proj).Select(data => data.region).Select(data => data.region_id).Single();
 
-                        foreach (var item in aApprover)
+                        foreach (var item in approvers)
                         {
-                            var cItem = item.Item1.Split(',');
-                            if (cItem!=null)
+                            var regionIds = item.Item1.Split(',');
+                            if (regionIds!=null)
                             {
-                                foreach (var item2 in cItem)
+                                foreach (var regionId in regionIds)
                                 {
-                                    if (item2==theRegionId.ToString().Trim())
+                                    if (regionId==theRegionId.ToString().Trim())
                                     {
                                         myEmail.To.Add(item.Item2.Trim());
                                     }
@@ -842,23 +842,23 @@ namespace RendaLix.CO
 
                         //send the email
                         myEmail.Subject = "Monitoring and Evaluation: Reporting System";
-                        StringBuilder mn = new StringBuilder();
-                        mn.Append("Dear programme team,").AppendLine().AppendLine();
+                        StringBuilder sb = new StringBuilder();
+                        sb.Append("Dear programme team,").AppendLine().AppendLine();
 
-                        mn.Append("Please note that the PMU has returned the ");
-                        mn.Append(ip_report.implementing_partner.name.Trim() + " " + ip_report.report_period.period.Trim() + " " + ip_report.year.year1.ToString().Trim());
-                        mn.Append(" quarterly report to you for updating.").AppendLine().AppendLine();
+                        sb.Append("Please note that the PMU has returned the ");
+                        sb.Append(ip_report.implementing_partner.name.Trim() + " " + ip_report.report_period.period.Trim() + " " + ip_report.year.year1.ToString().Trim());
+                        sb.Append(" quarterly report to you for updating.").AppendLine().AppendLine();
                         if (ProjectCommentTextBox.Text != string.Empty)
                         {
-                            mn.Append("CO comments include: ");
-                            mn.Append(ProjectCommentTextBox.Text).AppendLine().AppendLine();
+                            sb.Append("CO comments include: ");
+                            sb.Append(ProjectCommentTextBox.Text).AppendLine().AppendLine();
                         }
 
-                        mn.Append("You can access the system here: http://reporting.example/RendaLix/Programme/Submitted_Project_Reports.aspx ").AppendLine().AppendLine();
-                        mn.Append("Thank you").AppendLine().AppendLine();
-                        mn.Append("M&E team").AppendLine().AppendLine().AppendLine();
-                        mn.Append("*This email is automatically generated - please do not reply").AppendLine();
-                        myEmail.Body = mn.ToString();
+                        sb.Append("You can access the system here: http://reporting.example/RendaLix/Programme/Submitted_Project_Reports.aspx ").AppendLine().AppendLine();
+                        sb.Append("Thank you").AppendLine().AppendLine();
+                        sb.Append("M&E team").AppendLine().AppendLine().AppendLine();
+                        sb.Append("*This email is automatically generated - please do not reply").AppendLine();
+                        myEmail.Body = sb.ToString();
                         SmtpClient smtp = new SmtpClient();
                         try { smtp.Send(myEmail); }
                         catch (Exception ex)
