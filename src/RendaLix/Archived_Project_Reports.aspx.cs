@@ -61,12 +61,12 @@ namespace RendaLix
             string report_period_id = ArchivedProjectsGridView1.DataKeys[index].Values["report_period_id"].ToString();
             string RFP_id = ArchivedProjectsGridView1.DataKeys[index].Values["RFP_id"].ToString();
 
-            var nameList = new { proj = int.Parse(ip_id), reportp = int.Parse(report_period_id), year = int.Parse(year_id), rfp = int.Parse(RFP_id) };
+            var keys = new { proj = int.Parse(ip_id), reportp = int.Parse(report_period_id), year = int.Parse(year_id), rfp = int.Parse(RFP_id) };
 
             if (e.CommandName == "pdf")
             {
 
-                CreatePDF(nameList.proj, nameList.reportp, nameList.year, nameList.rfp);
+                CreatePDF(keys.proj, keys.reportp, keys.year, keys.rfp);
 
 
 
@@ -81,17 +81,17 @@ namespace RendaLix
                 {
 
 
-                    var ipReport = db.ip_report.SingleOrDefault(mypr => mypr.ip_id == nameList.proj && mypr.year_id == nameList.year
-                                                     && mypr.report_period_id == nameList.reportp
-                                                     && mypr.RFP_id == nameList.rfp);
+                    var ipReport = db.ip_report.SingleOrDefault(mypr => mypr.ip_id == keys.proj && mypr.year_id == keys.year
+                                                     && mypr.report_period_id == keys.reportp
+                                                     && mypr.RFP_id == keys.rfp);
                     ipReport.archived = false;
                     ipReport.approved = true;
                     db.SaveChanges();
                     ArchivedProjectsGridView1.DataBind();
                 }
-                catch (Exception ns)
+                catch (Exception ex)
                 {
-                    Error.Text = "Error : " + ns.Message + " : " + ns.StackTrace;
+                    Error.Text = "Error : " + ex.Message + " : " + ex.StackTrace;
                     Error.Visible = true;
                 }
             }
