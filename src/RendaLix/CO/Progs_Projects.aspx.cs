@@ -61,13 +61,13 @@ namespace RendaLix.CO
             
             try
             {
-                var grid1 = new
+                var outcome = new
                 {
                     Program_ID = int.Parse(progID.Trim())
                 };
 
                 IQueryable<implementing_partner> ip = from p in db.implementing_partner
-                                  where p.outcome_id == grid1.Program_ID
+                                  where p.outcome_id == outcome.Program_ID
                                   select p;
 
                 // ToList runs the query now, so a database failure is caught here rather than
@@ -113,7 +113,7 @@ namespace RendaLix.CO
             try
             {
                 // Data key index 0 holds the project ID, read from the row being edited.
-                var grid = new
+                var project = new
                 {
                     ProjID = int.Parse(source.DataKeys[e.RowIndex].Values[0].ToString())
                 };
@@ -121,7 +121,7 @@ namespace RendaLix.CO
                 TextBox txt_projAbb = (TextBox)source.Rows[e.RowIndex].FindControl("TxAbbreviation");
                 // First throws when the project no longer exists, which shows as a database error.
                 implementing_partner ip = (from p in db.implementing_partner
-                                           where p.ip_id == grid.ProjID
+                                           where p.ip_id == project.ProjID
                                            select p).First();
                 ip.name = txt_projName.Text.Trim();
                 ip.abbreviation = txt_projAbb.Text.Trim();
@@ -148,13 +148,13 @@ namespace RendaLix.CO
             try
             {
                 // Parsed as long here but as int in the update handler.
-                var grid = new
+                var project = new
                {
                    ProjID = long.Parse(source.DataKeys[e.RowIndex].Values[0].ToString())
                };
 
                implementing_partner ip = (from p in db.implementing_partner
-                                          where p.ip_id == grid.ProjID
+                                          where p.ip_id == project.ProjID
                                           select p).First();
                // Removing a project with dependent rows may be refused by the database; the error
                // then shows in the label.
