@@ -20,12 +20,12 @@ namespace TormeVio.RendaLix.CO
             //First We first get the selected Index of the row
 
             // The argument is the record id itself, so it is the same on every page of the grid.
-            int currentRowIndex = Convert.ToInt32(e.CommandArgument);
+            int metadataId = Convert.ToInt32(e.CommandArgument);
 
             //Folder path to Open the File
             string folderPath = "~/Document_Upload/";
 
-            var currentRow = db.implementing_partner_metadata.Where(x => x.id == currentRowIndex).Single();
+            var currentRow = db.implementing_partner_metadata.Where(x => x.id == metadataId).Single();
 
             if (e.CommandName == "download_contract")
             {
@@ -280,11 +280,11 @@ namespace TormeVio.RendaLix.CO
         {
             LinkButton _currentLinkButton = (LinkButton)sender;
 
-            int _ipid = int.Parse(_currentLinkButton.CommandArgument.Trim());
+            int _metadataId = int.Parse(_currentLinkButton.CommandArgument.Trim());
 
             var _ipMetadataRow =
                                 db.implementing_partner_metadata.Where(
-                                                    data => data.id == _ipid)
+                                                    data => data.id == _metadataId)
                                                     .Single();
             Response.Redirect(String.Format("~/RendaLix/CO/Edit/AddIPMetadata.aspx?ipID={0}&rfpID={1}", _ipMetadataRow.ip_id, _ipMetadataRow.RFP_id));
         }
