@@ -31,8 +31,8 @@ namespace RendaLix.Project
                     var rfpID = int.Parse(RFPList.SelectedValue.Trim());
                     // Duplicate check uses all four keys together; the same partner may hold
                     // several reports that differ only in call, year or period.
-                    var tIP = context.ip_report.Where(report => report.ip_id == projID && report.year_id == yearID && report.report_period_id == reportPeriodID && report.RFP_id == rfpID).FirstOrDefault();
-                    if (tIP == null)
+                    var existingReport = context.ip_report.Where(report => report.ip_id == projID && report.year_id == yearID && report.report_period_id == reportPeriodID && report.RFP_id == rfpID).FirstOrDefault();
+                    if (existingReport == null)
                     {
                         if (!User.IsInRole("Administrator"))
                         {
@@ -74,13 +74,12 @@ namespace RendaLix.Project
                                         // the rows are not saved until SaveChanges below.
                                         foreach (var ben in bens)
                                         {
-                                            var id = ben;
                                             ip_direct_beneficiary ipDirectData = new ip_direct_beneficiary();
                                             ipDirectData.ip_id = projID;
                                             ipDirectData.year_id = yearID;
                                             ipDirectData.report_period_id = reportPeriodID;
                                             ipDirectData.RFP_id = rfpID;
-                                            ipDirectData.beneficiary_id = id;
+                                            ipDirectData.beneficiary_id = ben;
                                             ipDirectData.male = 0;
                                             ipDirectData.female = 0;
                                             context.ip_direct_beneficiary.Add(ipDirectData);
@@ -149,13 +148,12 @@ namespace RendaLix.Project
                             var bens = context.beneficiaries.Select(data => data.beneficiary_id);
                             foreach (var ben in bens)
                             {
-                                var id = ben;
                                 ip_direct_beneficiary ipDirectData = new ip_direct_beneficiary();
                                 ipDirectData.ip_id = projID;
                                 ipDirectData.year_id = yearID;
                                 ipDirectData.report_period_id = reportPeriodID;
                                 ipDirectData.RFP_id = rfpID;
-                                ipDirectData.beneficiary_id = id;
+                                ipDirectData.beneficiary_id = ben;
                                 ipDirectData.male = 0;
                                 ipDirectData.female = 0;
                                 context.ip_direct_beneficiary.Add(ipDirectData);
