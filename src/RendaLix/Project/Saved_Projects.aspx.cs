@@ -173,12 +173,12 @@ namespace RendaLix.Project
                     string ip_id = SavedProjectsGridView.DataKeys[e.Row.RowIndex].Values["ip_id"].ToString();
                     int ipInt = int.Parse(ip_id);
                     //entity framework database select statement
-                    string db_ip = (from data in db.implementing_partner where data.ip_id == ipInt select data.name).FirstOrDefault();
+                    string ipName = (from data in db.implementing_partner where data.ip_id == ipInt select data.name).FirstOrDefault();
                     // The partner name is escaped for JavaScript because it is placed inside a
                     // quoted string in the confirm call; a partner with no name gives an empty
                     // name here.
-                    string JavaSctiptConfirmDelete = "Do you really want to delete this report for \"" + HttpUtility.JavaScriptStringEncode(db_ip) +"\"?";
-                    ((Button)(e.Row.Cells[6].Controls[0])).OnClientClick = "if (!confirm('" + JavaSctiptConfirmDelete + "')) return;";
+                    string JavaScriptConfirmDelete = "Do you really want to delete this report for \"" + HttpUtility.JavaScriptStringEncode(ipName) +"\"?";
+                    ((Button)(e.Row.Cells[6].Controls[0])).OnClientClick = "if (!confirm('" + JavaScriptConfirmDelete + "')) return;";
                 }
             }
         }
