@@ -30,7 +30,7 @@ namespace RendaLix.CO.Edit
         {
             try
             {
-                programme_output output1, output2;
+                programme_output existingOutput, newOutput;
                 var output = new
                 {
                     ID = OutputIDTextBox.Text.Trim()
@@ -38,19 +38,19 @@ namespace RendaLix.CO.Edit
 
                 // The trimmed ID is compared as entered, so a value differing only by surrounding
                 // spaces counts as the same output.
-                output1 = (from c in db.programme_output
+                existingOutput = (from c in db.programme_output
                            where c.output_id == output.ID
                            select c).FirstOrDefault();
 
-                if (output1 == null)
+                if (existingOutput == null)
                 {
-                    output2 = new programme_output();
-                    output2.output_id = output.ID;
+                    newOutput = new programme_output();
+                    newOutput.output_id = output.ID;
                     // Throws FormatException when no outcome is selected or the value is not an
                     // integer, which lands in the catch below.
-                    output2.outcome_id = int.Parse(OutComeList.SelectedValue.Trim());
-                    output2.name = OutputTextBox.Text.Trim();
-                    db.programme_output.Add(output2);
+                    newOutput.outcome_id = int.Parse(OutComeList.SelectedValue.Trim());
+                    newOutput.name = OutputTextBox.Text.Trim();
+                    db.programme_output.Add(newOutput);
                     // Saved at once, so the "SAVED" message only shows after the insert has
                     // succeeded.
                     db.SaveChanges();

@@ -33,7 +33,7 @@ namespace RendaLix.CO.Edit
 
             try
             {
-                indicator indi1, indi2;
+                indicator existingIndicator, newIndicator;
                 var indicator = new
                 {
                     ID = IndicatorIDTextBox.Text.Trim()
@@ -41,28 +41,28 @@ namespace RendaLix.CO.Edit
 
                 // Looks up by output_indicator_id, the ID entered by the user, not by the numeric
                 // indicator_id key.
-                indi1 = (from c in db.indicators
+                existingIndicator = (from c in db.indicators
                             where c.output_indicator_id == indicator.ID
                             select c).FirstOrDefault();
-                if (indi1 == null)
+                if (existingIndicator == null)
                 {
-                    indi2 = new indicator();
+                    newIndicator = new indicator();
                     // Every indicator created here gets indicator type 1.
-                    indi2.indicator_type_id = 1;
-                    indi2.output_indicator_id = indicator.ID;
+                    newIndicator.indicator_type_id = 1;
+                    newIndicator.output_indicator_id = indicator.ID;
                     // The output is referenced by its string ID, so no integer parsing can fail
                     // here.
-                    indi2.output_id = OutputList.SelectedValue.Trim();
-                    indi2.name = IndicatorTextBox.Text.Trim();
-                    indi2.baseline = BaselineTextBox.Text.Trim();
-                    indi2.target = TargetTextBox.Text.Trim();
-                    indi2.data_source = DataSourceTextBox.Text.Trim();
-                    indi2.method_of_collection = MethodOfCollectionTextBox.Text.Trim();
-                    indi2.collection_tools = CollectionToolsTextBox.Text.Trim();
-                    indi2.assumptions_and_risks = AssumptionsAndRisksTextBox.Text.Trim();
-                    indi2.means_of_verification = MeansOfVerificationTextBox.Text.Trim();
+                    newIndicator.output_id = OutputList.SelectedValue.Trim();
+                    newIndicator.name = IndicatorTextBox.Text.Trim();
+                    newIndicator.baseline = BaselineTextBox.Text.Trim();
+                    newIndicator.target = TargetTextBox.Text.Trim();
+                    newIndicator.data_source = DataSourceTextBox.Text.Trim();
+                    newIndicator.method_of_collection = MethodOfCollectionTextBox.Text.Trim();
+                    newIndicator.collection_tools = CollectionToolsTextBox.Text.Trim();
+                    newIndicator.assumptions_and_risks = AssumptionsAndRisksTextBox.Text.Trim();
+                    newIndicator.means_of_verification = MeansOfVerificationTextBox.Text.Trim();
                     // The insert is saved before "SAVED" is shown; a failed save goes to the catch.
-                    db.indicators.Add(indi2);
+                    db.indicators.Add(newIndicator);
                     db.SaveChanges();
                     error.Text = "SAVED";
                     error.Visible = true;
