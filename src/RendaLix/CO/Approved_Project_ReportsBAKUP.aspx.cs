@@ -237,7 +237,7 @@ namespace RendaLix.CO
             finally
             {
                 if (db != null)
-                    ((IDisposable)db).Dispose();
+                    db.Dispose();
 
             }
         }
