@@ -48,7 +48,7 @@ namespace RendaLix.CO
             {
                 try
                 {
-                    var ip = (from q in database.implementing_partner
+                    var project_name = (from q in database.implementing_partner
                               where q.ip_id == proj
                               select q.name).FirstOrDefault();
 
@@ -66,7 +66,7 @@ namespace RendaLix.CO
                                 where q.RFP_id == rfp
                                 select q.RFP_name).FirstOrDefault();
                     CallLabel.Text = call;
-                    ProjectLabel.Text = ip;
+                    ProjectLabel.Text = project_name;
                     YearLabel.Text = year.ToString();
                     ReportPeriodLabel.Text = period;
                     ToolkitScriptManager1.CompositeScript.Scripts.Add(new ScriptReference("~/RendaLix/Scripts/CounterScript.js"));
