@@ -754,9 +754,9 @@ namespace RendaLix.Programme
                     db.SaveChanges();
 
                     var message = new MailMessage();
-                    var To = (from p in db.users where p.active == true && p.send_email == true && p.ip_id!= null select new { p.ip_id, p.email }).ToList();
+                    var recipients = (from p in db.users where p.active == true && p.send_email == true && p.ip_id!= null select new { p.ip_id, p.email }).ToList();
 
-                    foreach (var person in To)
+                    foreach (var person in recipients)
                     {
                         if (person.ip_id == proj)
                         {
