@@ -25,8 +25,7 @@ namespace RendaLix.CO.Edit
         }
 
         /// <summary>
-        /// Adds an indicator unless its output indicator ID already exists. The write happens in
-        /// the finally block.
+        /// Adds an indicator unless its output indicator ID already exists.
         /// </summary>
         protected void SaveButton_Click(object sender, EventArgs e)
         {

@@ -17,8 +17,6 @@ namespace TormeVio.RendaLix.CO
         {
             // Only the download links carry a record id; other commands (the Upload link) stop here.
             if (!e.CommandName.StartsWith("download_")) return;
-            //First We first get the selected Index of the row
-
             // The argument is the record id itself, so it is the same on every page of the grid.
             int metadataId = Convert.ToInt32(e.CommandArgument);
 
